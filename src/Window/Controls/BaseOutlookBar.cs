@@ -1,0 +1,106 @@
+using Wit.Modules;
+using System;
+using System.Drawing;
+using System.Collections.Generic;
+
+using System.ComponentModel;
+using System.Windows.Forms;
+using Wit.Services;
+namespace Wit.Window.Controls {
+    /// <summary>
+    /// Navigation bar with one band per module group and one button per module.
+    /// </summary>
+    public class BaseOutlookBar : OutlookBar {
+
+        private System.ComponentModel.IContainer components = null;
+        ModuleService moduleService = null;
+        ResourceService resourceService = null;
+
+        public BaseOutlookBar() {
+            InitializeComponent();
+        }
+        public void GetToolBar() {
+            Initialize();
+
+            moduleService = ServiceManager.ModuleService;
+            resourceService = ServiceManager.ResourceService;
+          
+            IEnumerable<ModuleGroup> groups = moduleService.ModuleGroups;
+
+            EventHandler btnClick = new EventHandler(OnClickedButton);
+            DragEventHandler ddHander = new DragEventHandler(OnDragDrop);
+            DragEventHandler deHander = new DragEventHandler(OnDragEnter);
+            DragEventHandler doHander = new DragEventHandler(OnDragOver);
+
+            IconPanel iconPanl;
+            foreach (ModuleGroup group in groups) {
+                iconPanl = new IconPanel();
+                base.AddBand(group.Name, iconPanl);
+                foreach (Module module in group.Modules) {
+                    // OnClickedButton and OnDragDrop cast the sender's Tag to Module, so the
+                    // button must carry this module as its Tag.
+                    iconPanl.AddButton(module.Name, resourceService.GetImage(module.Image), module, btnClick);
+                }
+                this.DragDrop += ddHander;
+                iconPanl.DragDrop += ddHander;
+                iconPanl.IconButton.DragDrop += ddHander;
+                iconPanl.LabelButton.DragDrop += ddHander;
+                this.DragEnter += deHander;
+                iconPanl.DragEnter += deHander;
+                iconPanl.IconButton.DragEnter += deHander;
+                iconPanl.LabelButton.DragEnter += deHander;
+                this.DragOver += doHander;
+                iconPanl.DragOver += doHander;
+                iconPanl.IconButton.DragOver += doHander;
+                iconPanl.LabelButton.DragOver += doHander;
+            }
+            // Shows the first group's band.
+            SelectBand(0);
+        }
+
+        protected override void Dispose(bool disposing) {
+            if (disposing) {
+                if (components != null) {
+                    components.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// 点击工具按钮
+        /// </summary>
+        /// <param name="sender">源</param>
+        /// <param name="e">事件</param>
+        private void OnClickedButton(object sender, System.EventArgs e) {
+            Control button = (Control)sender;
+            Desktop.Instance.OpenModule((Module)button.Tag);
+        }
+
+        private void OnDragEnter(object sender, DragEventArgs e) {
+            // Any drag is accepted as a move. The data is only checked on drop.
+            e.Effect = DragDropEffects.Move;
+        }
+
+        private void OnDragDrop(object sender, DragEventArgs e) {
+            // e.Data is the data object itself. The drop is handled only when that object
+            // implements IComponent, and is ignored otherwise.
+            IComponent component = e.Data as IComponent;
+            if (component != null) {
+                Control control = (Control)sender;
+                // The sender's Tag must hold a Module, otherwise InvalidCastException.
+                Module module = (Module)control.Tag;
+                Desktop.Instance.OpenModule(module);
+                // The module is opened before its view is asked to show the dropped component.
+                module.View.ShowComponent(component);
+            }
+        }
+
+        private void OnDragOver(object sender, DragEventArgs e) {
+        }
+
+        private void InitializeComponent() {
+            this.components = new Container();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Wit.Window.Controls.ChartView
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    class AbstractCharData
+    {
+    }
+}

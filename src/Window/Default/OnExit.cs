@@ -1,0 +1,13 @@
+using System;
+
+
+namespace Wit.Window.Default
+{
+    public class OnExit:Commands.AbstractCommand
+    {
+        public override void Run()
+        {
+            throw new Exception("test");
+        }
+    }
+}
