@@ -71,7 +71,7 @@ namespace Wit
         /// <returns></returns>
         public static string GetAssemblyPath()
         {
-            return Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase).Substring(6) + "\\";
+            return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath) + "\\";
         }
 
         /// <summary>

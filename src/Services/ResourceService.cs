@@ -62,11 +62,11 @@ namespace Wit.Services
                 //如果包含:表示可能是绝对路径
                 if (fileName.IndexOf(":") > 0)
                     return Image.FromFile(fileName);
-                return Image.FromFile(ImagesPath + fileName);
+                return Image.FromFile((ImagesPath + fileName).Replace('\\', System.IO.Path.DirectorySeparatorChar));
             }
             catch
             {
-                return Image.FromFile(ImagesPath + DefaultImage);
+                return Image.FromFile((ImagesPath + DefaultImage).Replace('\\', System.IO.Path.DirectorySeparatorChar));
             }
         }
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Wit.Window.Controls;
 using System.Xml.Linq;
-using Wit.Security;
 using System.Drawing;
 using System.IO;
 

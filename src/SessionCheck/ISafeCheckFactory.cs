@@ -1,5 +1,4 @@
 using System;
-using Wit.Transactions;
 using Wit.Services;
 
 namespace Wit.SessionCheck

@@ -7,7 +7,6 @@ using Wit.Window.Dialog;
 using Wit.Window.Default;
 using Wit.Window.Controls;
 using Wit.Services;
-using Wit.Window.Appearance;
 using Wit.Window.Authorize;
 
 namespace Wit.Window

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Wit.GUI.UserControls;
-using Wit.Resources;
 using Wit.Services;
 
 namespace Wit.Window.Controls

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Globalization;
-using Wit.Resources;
+using Wit.Window.Controls.DataViews;
 using Wit.Services;
 
 namespace Wit.Window.Controls.DataGridViews

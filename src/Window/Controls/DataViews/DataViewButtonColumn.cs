@@ -13,7 +13,7 @@ namespace Wit.Window.Controls.DataViews
 
         private int curRow;
 
-		public event Wit.DataViewButtonClickHandle DataViewButtonClick
+		public event DataViewButtonClickHandle DataViewButtonClick
 		{
 			add 
 			{

@@ -34,6 +34,7 @@ namespace Wit.Window.Controls.DataViews
 		Button,					//按钮列
 		Component,		//控件列
 		ComponentButton,		//控件按钮列
+		MaskedTextBox,		//掩码文本框列
 	}
 
 	/// <summary>

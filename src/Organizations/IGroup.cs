@@ -1,0 +1,9 @@
+namespace Wit.Organizations
+{
+    /// <summary>
+    /// 组
+    /// </summary>
+    public interface IGroup : IAccessor
+    {
+    }
+}
