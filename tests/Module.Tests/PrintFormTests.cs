@@ -8,25 +8,25 @@ using Xunit;
 
 namespace Wit.Tests
 {
-    /// <summary>
-    /// Named like the shipped Document/Report/User.rpt.
-    /// </summary>
-    public class User : IComponent
-    {
-        public event ComponentOperationHandle Operation { add { } remove { } }
-        public string ID { get; set; }
-        public void Delete() { }
-        public void Save() { }
-        public bool HasOperationGrant(OperationType operationType) { return true; }
-        public int CompareTo(object obj) { return 0; }
-    }
-
-    public class NoReport : User
-    {
-    }
-
     public class PrintFormTests
     {
+        /// <summary>
+        /// Named like the shipped Document/Report/User.rpt; nested so it cannot hide Wit.Organizations.User.
+        /// </summary>
+        public class User : IComponent
+        {
+            public event ComponentOperationHandle Operation { add { } remove { } }
+            public string ID { get; set; }
+            public void Delete() { }
+            public void Save() { }
+            public bool HasOperationGrant(OperationType operationType) { return true; }
+            public int CompareTo(object obj) { return 0; }
+        }
+
+        public class NoReport : User
+        {
+        }
+
         private static void WithDatabase(Action action)
         {
             var properties = ServiceManager.SystemService.SystemProperties;
