@@ -68,7 +68,7 @@ namespace Wit.Window.Controls
             if (imageName != null && imageName != "")
                 imageIndex = ServiceManager.ResourceService.GetImageIndex(imageName);
             else if (component != null)
-                imageIndex = ServiceManager.ResourceService.GetImageIndex(ShellHelper.GetComponentType(component));
+                imageIndex = ServiceManager.ResourceService.GetComponentImageIndex(component);
             return imageIndex;
         }
         protected virtual void OnComponentOperation(object sender, ComponentOperationArgs args)
