@@ -123,7 +123,7 @@ namespace Wit.Services
         }
 
         /// <summary>
-        /// Each manager is created once per file key and cached. If creation throws, the Default.CN
+        /// Each manager is created once per file key and cached. If its file is missing, the Default.CN
         /// resource set is used instead and stored under that key.
         /// </summary>
         private void InitializeRM(string filekey)
@@ -135,6 +135,7 @@ namespace Wit.Services
                 try
                 {
                     rm = ResourceManager.CreateFileBasedResourceManager(filekey + "." + LanguageFlag, BasePath, null);
+                    rm.GetResourceSet(System.Globalization.CultureInfo.InvariantCulture, true, true);
                 }
                 catch
                 {

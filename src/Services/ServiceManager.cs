@@ -127,6 +127,7 @@ namespace Wit.Services
         {
             service.UnloadService();
             serviceList.Remove(service);
+            serviceHashtable.Clear();
         }
         /// <summary>
         /// 清空服务
