@@ -1,5 +1,3 @@
-using System.Data.EntityClient;
-
 namespace Wit
 {
     /// <summary>
