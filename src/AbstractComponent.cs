@@ -42,6 +42,10 @@ namespace Wit
         }
         public virtual void Delete()
 		{
+            // Deleted through the manager for this component's type, like Save.
+            IComponentManager componentmanager = ServiceManager.ComponentService.GetManager(ShellHelper.GetComponentType(this));
+            componentmanager.Delete(this);
+            componentmanager.Update();
         }
         public virtual void Save()
         {

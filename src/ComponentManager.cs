@@ -144,7 +144,7 @@ namespace Wit
         {
             // The SQL text is cached per entity type in a static dictionary shared by all
             // instances, and not guarded against concurrent use.
-            var cKey = typeof(T).GUID.ToString() ;
+            var cKey = typeof(T).AssemblyQualifiedName;
             string strSQL = null;
             if(!lstEntitySQL.TryGetValue(cKey,out strSQL))
             {
@@ -159,7 +159,7 @@ namespace Wit
                         {
                             // The first property marked as an entity key decides the filter;
                             // string keys are quoted, others inserted bare.
-                            if(field.PropertyType.GUID == typeof(string).GUID)
+                            if(field.PropertyType == typeof(string))
                                 strSQL ="select value "+ CurrentEntityName+ " from " + CurrentEntityName + " where " + CurrentEntityName + "." + field.Name + "='[###]'";
                             else
                                 strSQL ="select value "+ CurrentEntityName+ " from " + CurrentEntityName + " where " + CurrentEntityName + "." + field.Name + "= [###] ";
@@ -290,18 +290,18 @@ namespace Wit
         }
         public virtual IEnumerable<T> Get(int page, int count)
         {
-            return null;
+            return GetQueryable(page, count);
         }
 
         public virtual IQueryable<T> GetQueryable(int page, int count)
         {
-            return null;
+            // 页号从 1 开始
+            return TableQuery.Skip((page - 1) * count).Take(count);
         }
 
         public virtual int GetCount()
         {
-            // Reads dataQuery directly, so it throws unless TableQuery was read or set before.
-            return dataQuery.Count();
+            return TableQuery.Count();
         }
 
 
@@ -411,7 +411,7 @@ namespace Wit
 
         public virtual void Add(IEnumerable<I> components)
         {
-            base.Add(components as IEnumerable<T>);
+            base.Add(components.Cast<T>());
         }
 
         public virtual void Remove(I component)
