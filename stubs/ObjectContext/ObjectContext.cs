@@ -11,6 +11,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 
 namespace System.Data.Objects
 {
@@ -23,10 +24,31 @@ namespace System.Data.Objects
         private readonly ObjectStateManager objectStateManager = new ObjectStateManager();
 
         /// <summary>
-        /// The connection string names no store here: the saved objects live in the context.
+        /// The saved objects live in the context. As SQL Server attaches a database file, an
+        /// AttachDbFilename in the connection string names a file of saved objects the context
+        /// starts with: under its root one element per entity set, with the entity's Type, holding
+        /// one Row element per object whose attributes are its scalar properties.
         /// </summary>
         public ObjectContext(string connectionString)
         {
+            Match file = Regex.Match(connectionString ?? "", @"AttachDbFilename\s*=\s*([^;""]+)", RegexOptions.IgnoreCase);
+            if (!file.Success)
+                return;
+            foreach (XElement set in XDocument.Load(file.Groups[1].Value.Trim()).Root.Elements())
+            {
+                Type type = Type.GetType(set.Attribute("Type").Value, true);
+                foreach (XElement row in set.Elements("Row"))
+                {
+                    object entity = Activator.CreateInstance(type);
+                    foreach (XAttribute value in row.Attributes())
+                    {
+                        PropertyInfo property = type.GetProperty(value.Name.LocalName);
+                        property.SetValue(entity, Convert.ChangeType(value.Value, property.PropertyType, CultureInfo.InvariantCulture), null);
+                    }
+                    AddObject(set.Name.LocalName, entity);
+                }
+            }
+            SaveChanges(true);
         }
 
         public ObjectStateManager ObjectStateManager

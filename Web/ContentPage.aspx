@@ -1,0 +1,2 @@
+<%@ Page Language="C#" %>
+<html><body><p>没有权限</p></body></html>

@@ -1,0 +1,97 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml.Linq;
+using Wit.Helpers;
+using Xunit;
+
+namespace Wit.Tests
+{
+    /// <summary>
+    /// Web/ hosted by Mono's ASP.NET server (fastcgi-mono-server4) behind nginx, both on 127.0.0.1.
+    /// </summary>
+    public class WebTests
+    {
+        [Fact]
+        public void UserFormShowsEachViewAndTheBaseErrors()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "witweb" + Guid.NewGuid().ToString("N"));
+            Copy(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../Web")), root);
+            string database = Path.Combine(root, "Wit.xml");
+            File.WriteAllText(database, "<Database><Users Type=\"Wit.Organizations.User, Module\"><Row ID=\"u1\" Name=\"张三\" /></Users></Database>");
+            string connect = Path.Combine(root, "bin", "Document", "DataBaseConnect.xml");
+            XDocument doc = XDocument.Load(connect);
+            doc.Root.Element("ConnectionStrings").Element("ConnectionString").Value = Cryption.Encrypt("Data Source=127.0.0.1;AttachDbFilename=" + database);
+            doc.Save(connect);
+            int port = FreePort(), fastCgiPort = FreePort();
+            File.WriteAllText(Path.Combine(root, "nginx.conf"), string.Format(
+                "daemon off; master_process off; pid {0}/nginx.pid; error_log {0}/error.log; events {{}}\n" +
+                "http {{ access_log off; client_body_temp_path {0}; fastcgi_temp_path {0}; proxy_temp_path {0}; uwsgi_temp_path {0}; scgi_temp_path {0};\n" +
+                "server {{ listen 127.0.0.1:{1}; location / {{ include /etc/nginx/fastcgi_params; fastcgi_param PATH_INFO \"\";\n" +
+                "fastcgi_param SCRIPT_FILENAME $document_root$fastcgi_script_name; fastcgi_pass 127.0.0.1:{2}; }} }} }}\n", root, port, fastCgiPort));
+            Process server = Start("fastcgi-mono-server4", "/applications=/:" + root + " /socket=tcp:127.0.0.1:" + fastCgiPort);
+            Process nginx = Start("nginx", "-c " + root + "/nginx.conf");
+            try
+            {
+                string url = "http://127.0.0.1:" + port + "/UserForm.aspx";
+                for (int i = 0; i < 120 && Get("http://127.0.0.1:" + port + "/ContentPage.aspx") == null; i++)
+                    Thread.Sleep(500);
+                Assert.Contains("<p>新建: </p>", Get(url));
+                Assert.Contains("<p>查看: 张三</p>", Get(url + "?id=u1"));
+                Assert.Contains("<p>编辑: 张三</p>", Get(url + "?id=u1&operation=EDIT"));
+                Assert.Contains("没有找到ID为&#39;u9&#39;", Get(url + "?id=u9"));
+                Assert.Contains("ArgumentException", Get(url + "?id=u1&operation=Nothing"));
+            }
+            finally
+            {
+                nginx.Kill();
+                server.Kill();
+                Directory.Delete(root, true);
+            }
+        }
+
+        private static string Get(string url)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Timeout = 30000;
+            try
+            {
+                using (WebResponse response = request.GetResponse())
+                    return new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+            }
+            catch (WebException ex)
+            {
+                if (ex.Response == null)
+                    return null;
+                return new StreamReader(ex.Response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+            }
+        }
+
+        private static Process Start(string file, string arguments)
+        {
+            return Process.Start(new ProcessStartInfo(file, arguments) { UseShellExecute = false });
+        }
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static void Copy(string from, string to)
+        {
+            foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(dir.Replace(from, to));
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(file, file.Replace(from, to));
+        }
+    }
+}
