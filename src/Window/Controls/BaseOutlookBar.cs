@@ -40,19 +40,22 @@ namespace Wit.Window.Controls {
                     // OnClickedButton and OnDragDrop cast the sender's Tag to Module, so the
                     // button must carry this module as its Tag.
                     iconPanl.AddButton(module.Name, resourceService.GetImage(module.Image), module, btnClick);
+                    // 每个模块按钮都接受拖放
+                    iconPanl.IconButton.AllowDrop = true;
+                    iconPanl.LabelButton.AllowDrop = true;
+                    iconPanl.IconButton.DragDrop += ddHander;
+                    iconPanl.LabelButton.DragDrop += ddHander;
+                    iconPanl.IconButton.DragEnter += deHander;
+                    iconPanl.LabelButton.DragEnter += deHander;
+                    iconPanl.IconButton.DragOver += doHander;
+                    iconPanl.LabelButton.DragOver += doHander;
                 }
                 this.DragDrop += ddHander;
                 iconPanl.DragDrop += ddHander;
-                iconPanl.IconButton.DragDrop += ddHander;
-                iconPanl.LabelButton.DragDrop += ddHander;
                 this.DragEnter += deHander;
                 iconPanl.DragEnter += deHander;
-                iconPanl.IconButton.DragEnter += deHander;
-                iconPanl.LabelButton.DragEnter += deHander;
                 this.DragOver += doHander;
                 iconPanl.DragOver += doHander;
-                iconPanl.IconButton.DragOver += doHander;
-                iconPanl.LabelButton.DragOver += doHander;
             }
             // Shows the first group's band.
             SelectBand(0);
@@ -83,9 +86,10 @@ namespace Wit.Window.Controls {
         }
 
         private void OnDragDrop(object sender, DragEventArgs e) {
-            // e.Data is the data object itself. The drop is handled only when that object
-            // implements IComponent, and is ignored otherwise.
-            IComponent component = e.Data as IComponent;
+            // DoDragDrop wraps the dragged object in a DataObject; the drop is handled only when
+            // that object implements IComponent, and is ignored otherwise.
+            string[] formats = e.Data.GetFormats();
+            IComponent component = formats.Length > 0 ? e.Data.GetData(formats[0]) as IComponent : null;
             if (component != null) {
                 Control control = (Control)sender;
                 // The sender's Tag must hold a Module, otherwise InvalidCastException.

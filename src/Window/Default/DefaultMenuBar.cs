@@ -68,7 +68,7 @@ namespace Wit.Window.Default
                                 GetImage("close.gif"),
                                 Keys.None,
                                 "Module.dll",
-                                "Wit.Window.Commands.OnExit"
+                                "Wit.Window.Default.OnExit"
                                 )
             };
 
@@ -87,7 +87,7 @@ namespace Wit.Window.Default
                                 GetImage("about.gif"),
                                 Keys.A|Keys.Control,
                                 "Module.dll",
-                                "Wit.Window.Commands.OnAbout"
+                                "Wit.Window.Default.OnAbout"
                                 )
             };
 

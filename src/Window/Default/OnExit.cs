@@ -1,5 +1,5 @@
 using System;
-
+using System.Windows.Forms;
 
 namespace Wit.Window.Default
 {
@@ -7,7 +7,9 @@ namespace Wit.Window.Default
     {
         public override void Run()
         {
-            throw new Exception("test");
+            // 主窗口的Closing总是取消关闭，所以用ExitThread结束消息循环
+            if (Desktop.Instance.Exit())
+                Application.ExitThread();
         }
     }
 }
