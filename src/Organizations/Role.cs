@@ -1,0 +1,9 @@
+namespace Wit.Organizations
+{
+    /// <summary>
+    /// 角色实体
+    /// </summary>
+    public class Role : Accessor, IRole
+    {
+    }
+}
