@@ -20,7 +20,7 @@ namespace Wit.Tests
         public void UserFormShowsEachViewAndTheBaseErrors()
         {
             string root = Path.Combine(Path.GetTempPath(), "witweb" + Guid.NewGuid().ToString("N"));
-            Copy(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../Web")), root);
+            Copy(Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(WebTests).Assembly.Location), "../../../../../Web")), root);
             string database = Path.Combine(root, "Wit.xml");
             File.WriteAllText(database, "<Database><Users Type=\"Wit.Organizations.User, Module\"><Row ID=\"u1\" Name=\"张三\" /></Users></Database>");
             string connect = Path.Combine(root, "bin", "Document", "DataBaseConnect.xml");
@@ -28,13 +28,10 @@ namespace Wit.Tests
             doc.Root.Element("ConnectionStrings").Element("ConnectionString").Value = Cryption.Encrypt("Data Source=127.0.0.1;AttachDbFilename=" + database);
             doc.Save(connect);
             int port = FreePort(), fastCgiPort = FreePort();
-            File.WriteAllText(Path.Combine(root, "nginx.conf"), string.Format(
-                "daemon off; master_process off; pid {0}/nginx.pid; error_log {0}/error.log; events {{}}\n" +
-                "http {{ access_log off; client_body_temp_path {0}; fastcgi_temp_path {0}; proxy_temp_path {0}; uwsgi_temp_path {0}; scgi_temp_path {0};\n" +
-                "server {{ listen 127.0.0.1:{1}; location / {{ include /etc/nginx/fastcgi_params; fastcgi_param PATH_INFO \"\";\n" +
-                "fastcgi_param SCRIPT_FILENAME $document_root$fastcgi_script_name; fastcgi_pass 127.0.0.1:{2}; }} }} }}\n", root, port, fastCgiPort));
+            string conf = Path.Combine(root, "nginx.conf");
+            File.WriteAllText(conf, File.ReadAllText(conf).Replace(":8080", ":" + port).Replace(":9000", ":" + fastCgiPort));
             Process server = Start("fastcgi-mono-server4", "/applications=/:" + root + " /socket=tcp:127.0.0.1:" + fastCgiPort);
-            Process nginx = Start("nginx", "-c " + root + "/nginx.conf");
+            Process nginx = Start("nginx", "-p " + root + "/ -c nginx.conf");
             try
             {
                 string url = "http://127.0.0.1:" + port + "/UserForm.aspx";
