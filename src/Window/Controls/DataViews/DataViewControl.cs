@@ -69,9 +69,6 @@ namespace Wit.Window.Controls.DataViews
 		private DataTable defaultTable;								//表格数据源
 		private int curRow = -1;											//当前选定行
 
-		[DllImport("user32.dll")]
-		private static extern bool SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
-
 		/// <summary>
 		/// 新建一个DataGrid控件实例。
 		/// </summary>
@@ -482,12 +479,11 @@ namespace Wit.Window.Controls.DataViews
 			//Force row selection when any cell clicked
 			Rectangle rect = this.GetCellBounds(index, 0);
 			// The click point is just left of the cell inside the row header, clamped to at least
-			// (13, 4); MakeLong packs x into the low word and y into the high word as the mouse
-			// messages expect.
-			int LowWord = MakeLong(Math.Max(13, rect.Left - 4),Math.Max(4, rect.Top + 4));
+			// (13, 4); the left-button press and release go straight to the grid's mouse handlers.
+			MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, Math.Max(13, rect.Left - 4), Math.Max(4, rect.Top + 4), 0);
 
-			SendMessage(this.Handle, DataViewControl.WM_LBUTTONDOWN, 0, LowWord);
-			SendMessage(this.Handle, DataViewControl.WM_LBUTTONUP, 0, LowWord);
+			OnMouseDown(click);
+			OnMouseUp(click);
 		}
 
 		/// <summary>
@@ -578,10 +574,11 @@ namespace Wit.Window.Controls.DataViews
 					if(column.initWidth < 1D) column.Width = (int)(columnWidth * column.initWidth);
 					else column.Width = (int)(column.initWidth);
 					allWidth += column.Width;
-					// Any leftover width goes to the last column so the columns fill the grid;
+					// Any leftover width but one pixel goes to the last column so the columns fill the
+					// grid (Mono's DataGrid fails scrolling to a last column that ends on the very edge);
 					// columns wider in total are not shrunk.
 					if(i == columns - 1 && allWidth < columnWidth)
-						column.Width += (columnWidth - allWidth);
+						column.Width += (columnWidth - allWidth - 1);
 				}
 			}
 		}
@@ -668,11 +665,6 @@ namespace Wit.Window.Controls.DataViews
 			else if(e.Clicks == 2 && DataViewDoubleClick != null) {
 				DataViewDoubleClick(this, hitTest);
 			}
-		}
-
-		//组合数值
-		private int MakeLong(int LoWord, int HiWord){
-			return ((HiWord << 16) | (LoWord & 0xffff));
 		}
 	}
 
