@@ -288,7 +288,7 @@ namespace Wit.Window.Controls.DataGridViews
 			if (columnWidth == 0) column.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
 			else column.Width = columnWidth;
 
-			column.ReadOnly = isReadonly | DataGrid.ReadOnly;
+			column.ReadOnly |= isReadonly | DataGrid.ReadOnly;
 
 			DataGrid.Columns.Add(column);
 			return column;
@@ -355,12 +355,14 @@ namespace Wit.Window.Controls.DataGridViews
 		{
 			if (DataGrid.RowHeadersVisible)
 			{
+				// Mono's InheritedRowStyle is only the row's own style, without a font; the grid's default style stands in for it.
+				DataGridViewCellStyle rowStyle = e.InheritedRowStyle.Font == null ? DataGrid.DefaultCellStyle : e.InheritedRowStyle;
 				TextRenderer.DrawText(e.Graphics,
 					Convert.ToString(e.RowIndex + 1,
 					System.Globalization.CultureInfo.CurrentUICulture),
-					e.InheritedRowStyle.Font,
+					rowStyle.Font,
 					new Rectangle(e.RowBounds.X, e.RowBounds.Y, DataGrid.RowHeadersWidth, e.RowBounds.Height),
-					((e.State & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected) ? Color.White : e.InheritedRowStyle.ForeColor,
+					((e.State & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected) ? Color.White : rowStyle.ForeColor,
 					TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 			}
 		}
@@ -428,7 +430,7 @@ namespace Wit.Window.Controls.DataGridViews
 			get
 			{
 				if (prePageCount == 0) {
-					prePageCount = ConvertHelper.GetInt(ServiceManager.SystemService.UserProperties["DataGridPageCount"]);
+					prePageCount = ConvertHelper.GetInt(ServiceManager.SystemService.GetUserProperty("DataGridPageCount"));
 					if (prePageCount == 0) prePageCount = 30;
 				}
 				return prePageCount;
