@@ -37,7 +37,7 @@ namespace Wit.Window.Controls
                     // A null value is ignored and keeps the previous name. Otherwise the file
                     // ImagePath + "\" + value is loaded as the button image, so it must exist
                     // there.
-                    Image = new Bitmap(ImagePath + "\\" + imageName);
+                    Image = new Bitmap((ImagePath + "\\" + imageName).Replace('\\', Path.DirectorySeparatorChar));
                 }
             }
             get
@@ -301,8 +301,8 @@ namespace Wit.Window.Controls
         {
             btn.open = false;
             // The flag is cleared before disposing, so the next click on the button builds a fresh
-            // panel.
-            Dispose();
+            // panel. A panel that is being disposed also loses focus, and is not disposed again.
+            if (!Disposing) Dispose();
         }
         public bool RemoveItem(int index)
         {
