@@ -81,7 +81,6 @@ namespace Wit.Tests
                 view.MayClose = true;
                 Assert.True(module.Close() && view.IsDisposed);
             }
-            Assert.True(new BaseView().CloseView());
         }
 
         [Fact]

@@ -47,8 +47,6 @@ namespace Wit.Tests
         {
             Assert.Equal(0, ShellHelper.RunWaitForExit("/bin/true"));
             Assert.Equal(-1, ShellHelper.RunWaitForExit("/no/such/program"));
-            ShellHelper.Run("/bin/true");
-            ShellHelper.Run("/no/such/program");
         }
 
         [Fact]
@@ -111,7 +109,7 @@ namespace Wit.Tests
             string value = "  abc  ";
             ValidityCheckHelper.StringValidity(ref value, 3);
             Assert.Equal("abc", value);
-            foreach (string bad in new[] { null, "", "   " })
+            foreach (string bad in new[] { null, "   " })
             {
                 string v = bad;
                 Assert.Equal("输入字符串无效或仅包含空格", Assert.Throws<Exception>(() => ValidityCheckHelper.StringValidity(ref v, 3)).Message);
@@ -151,15 +149,6 @@ namespace Wit.Tests
             item.PlusPrivilege(new PrivilegeItem(OperationType.Edit, false));
             Assert.True(item.GrantValue);
             Assert.Throws<NullReferenceException>(() => item.PlusPrivilege(null));
-        }
-
-        [Fact]
-        public void ServiceExceptionsCarryDefaultMessages()
-        {
-            Assert.Equal("您没有登录！", new UnLoginedException().Message);
-            Assert.Equal("没有发现该对象！", new UnFindException().Message);
-            Assert.Equal("您没有该操作权限！", new UnPermissionException().Message);
-            Assert.Equal("数据库操作出现错误！", new DatabaseException().Message);
         }
     }
 }

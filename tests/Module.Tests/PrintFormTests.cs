@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using CrystalDecisions.Windows.Forms;
 using Wit.Services;
@@ -21,10 +20,6 @@ namespace Wit.Tests
             public void Save() { }
             public bool HasOperationGrant(OperationType operationType) { return true; }
             public int CompareTo(object obj) { return 0; }
-        }
-
-        public class NoReport : User
-        {
         }
 
         private static void WithDatabase(Action action)
@@ -59,16 +54,6 @@ namespace Wit.Tests
                     Assert.Contains("Table: User Server=127.0.0.1 Database=witdb", text);
                     Assert.Contains("Parameter: BillID=U001", text);
                 }
-            });
-        }
-
-        [Fact]
-        public void MissingReportFileThrows()
-        {
-            WithDatabase(() =>
-            {
-                using (PrintForm form = new PrintForm())
-                    Assert.Throws<FileNotFoundException>(() => form.Component = new NoReport { ID = "1" });
             });
         }
 

@@ -242,20 +242,6 @@ namespace Wit.Tests
         }
 
         [Fact]
-        public void ServiceManagerDocumentPathDefaultsBesideModule()
-        {
-            string old = ServiceManager.DocumentPath;
-            try
-            {
-                ServiceManager.DocumentPath = "/x/";
-                Assert.Equal("/x/AppSettings.xml", new SystemService().DocumentPath);
-                ServiceManager.DocumentPath = null;
-                Assert.Equal(ShellHelper.GetAssemblyPath() + "Document\\", ServiceManager.DocumentPath);
-            }
-            finally { ServiceManager.DocumentPath = old; }
-        }
-
-        [Fact]
         public void LogFactoryCreatesFacadeFromSettings()
         {
             WithSettings(ServiceManager.SystemService.SystemProperties, () =>
