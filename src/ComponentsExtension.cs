@@ -55,9 +55,10 @@ namespace Wit
                             myProperty.PropertyType != typeof(EntityState) &&
                             myProperty.PropertyType != typeof(EntityReference<>))
                         {
-                            // Properties without a navigation attribute are assigned directly;
-                            // reference-typed values end up as the same object in both entities.
-                            if (myProperty.GetCustomAttributes(typeof(EdmRelationshipNavigationPropertyAttribute), false).Count() != 1)
+                            // Properties without a navigation attribute, and null navigation
+                            // values, are assigned directly; reference-typed values end up as the
+                            // same object in both entities.
+                            if (value == null || myProperty.GetCustomAttributes(typeof(EdmRelationshipNavigationPropertyAttribute), false).Count() != 1)
                             {
                                 myProperty.SetValue(newEntity, myProperty.GetValue(entityObject, null), null);
                             }

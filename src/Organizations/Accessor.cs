@@ -76,6 +76,14 @@ namespace Wit.Organizations
             return true;
         }
 
+        /// <summary>
+        /// 树、列表和标题中显示名称
+        /// </summary>
+        public override string ToString()
+        {
+            return Name;
+        }
+
         public int CompareTo(object obj)
         {
             IComponent component = obj as IComponent;

@@ -6,7 +6,7 @@ namespace Wit.Organizations
     public interface IUser : IAccessor
     {
         /// <summary>
-        /// 登录名称
+        /// 用户姓名，登录用Name
         /// </summary>
         string UserName { get; set; }
 

@@ -92,7 +92,7 @@ namespace Wit.Services
         public Image GetComponentImage(IComponent component)
         {
             if (component == null)
-                return GetComponentImage(DefaultImage);
+                return GetImage(DefaultImage);
             return GetComponentImage(ShellHelper.GetComponentType(component));
         }
         public string GetComponentImagePath(string component)

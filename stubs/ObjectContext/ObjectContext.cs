@@ -27,13 +27,15 @@ namespace System.Data.Objects
         /// The saved objects live in the context. As SQL Server attaches a database file, an
         /// AttachDbFilename in the connection string names a file of saved objects the context
         /// starts with: under its root one element per entity set, with the entity's Type, holding
-        /// one Row element per object whose attributes are its scalar properties.
+        /// one Row element per object whose attributes are its scalar properties. A reference
+        /// (navigation) property takes the key of a row in the set of the referenced type.
         /// </summary>
         public ObjectContext(string connectionString)
         {
             Match file = Regex.Match(connectionString ?? "", @"AttachDbFilename\s*=\s*([^;""]+)", RegexOptions.IgnoreCase);
             if (!file.Success)
                 return;
+            List<Action> references = new List<Action>();
             foreach (XElement set in XDocument.Load(file.Groups[1].Value.Trim()).Root.Elements())
             {
                 Type type = Type.GetType(set.Attribute("Type").Value, true);
@@ -43,12 +45,25 @@ namespace System.Data.Objects
                     foreach (XAttribute value in row.Attributes())
                     {
                         PropertyInfo property = type.GetProperty(value.Name.LocalName);
-                        property.SetValue(entity, Convert.ChangeType(value.Value, property.PropertyType, CultureInfo.InvariantCulture), null);
+                        if (property.IsDefined(typeof(EdmRelationshipNavigationPropertyAttribute), true))
+                            references.Add(() => property.SetValue(entity, Find(property.PropertyType, value.Value), null));
+                        else
+                            property.SetValue(entity, Convert.ChangeType(value.Value, property.PropertyType, CultureInfo.InvariantCulture), null);
                     }
                     AddObject(set.Name.LocalName, entity);
                 }
             }
+            references.ForEach(reference => reference());
             SaveChanges(true);
+        }
+
+        /// <summary>
+        /// 起始文件中类型为 type、键为 key 的对象
+        /// </summary>
+        private object Find(Type type, string key)
+        {
+            return objectStateManager.Entries.Select(e => e.Entity).First(o => type.IsInstanceOfType(o)
+                && ObjectStateEntry.Properties(o.GetType(), true).All(k => Convert.ToString(k.GetValue(o, null), CultureInfo.InvariantCulture) == key));
         }
 
         public ObjectStateManager ObjectStateManager
@@ -138,7 +153,8 @@ namespace System.Data.Objects
                 }
                 else
                 {
-                    foreach (string name in entry.ModifiedProperties)
+                    // 键属性找到了这一行，不再写入
+                    foreach (string name in entry.ModifiedProperties.Except(ObjectStateEntry.Properties(entry.Entity.GetType(), true).Select(p => p.Name)).ToList())
                     {
                         PropertyInfo property = entry.Entity.GetType().GetProperty(name);
                         property.SetValue(set[row], property.GetValue(entry.Entity, null), null);

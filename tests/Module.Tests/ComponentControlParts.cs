@@ -37,7 +37,7 @@ namespace Wit.Tests
         public void Add(IEnumerable<T> components) { }
         public void Remove(T component) { }
         public void Remove(IEnumerable<T> components) { }
-        public IQueryable<T> Get() { return null; }
+        public IQueryable<T> Get() { return Items.AsQueryable(); }
         public IEnumerable<T> Get(int page, int count) { return null; }
         public int GetCount() { return 0; }
     }

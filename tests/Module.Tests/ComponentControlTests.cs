@@ -283,7 +283,7 @@ namespace Wit.Tests
                 tabs.Controls.Add(new Wit.Window.Controls.TabPage("概要", "default.gif"));
                 foreach (TestPart part in new[] { a, b, a, c }) tabs.AddComponent(part);
                 Assert.Equal(new[] { "概要", "A", "B", "C" }, Texts(tabs.TabPages));
-                Assert.IsType<TestPartForm>(tabs.TabPages[1].Controls.Cast<Control>().Single());
+                Assert.Equal("A", Assert.IsType<TestPartForm>(tabs.TabPages[1].Controls.Cast<Control>().Single()).NameBox.Text);
                 tabs.AddComponent(a);
                 Assert.Same(a, tabs.SelectedTabPage.Component);
 
@@ -327,14 +327,19 @@ namespace Wit.Tests
                 text.Component = part;
                 Assert.Equal("B", text.Text);
 
+                // 不是组件的项用默认图标
                 list.Items.Add(part);
-                using (Graphics g = Graphics.FromImage(bitmap))
+                list.Items.Add("不是组件");
+                for (int i = 0; i < 2; i++)
                 {
-                    g.Clear(Color.White);
-                    list.Draw(new DrawItemEventArgs(g, list.Font, new Rectangle(0, 0, 200, 20), 0, DrawItemState.None, Color.Black, Color.White));
+                    using (Graphics g = Graphics.FromImage(bitmap))
+                    {
+                        g.Clear(Color.White);
+                        list.Draw(new DrawItemEventArgs(g, list.Font, new Rectangle(0, 0, 200, 20), i, DrawItemState.None, Color.Black, Color.White));
+                    }
+                    int firstInk = Enumerable.Range(0, 200).First(x => Enumerable.Range(0, 20).Any(y => bitmap.GetPixel(x, y).GetBrightness() < 0.5f));
+                    Assert.InRange(firstInk, 16, 40);
                 }
-                int firstInk = Enumerable.Range(0, 200).First(x => Enumerable.Range(0, 20).Any(y => bitmap.GetPixel(x, y).GetBrightness() < 0.5f));
-                Assert.InRange(firstInk, 16, 40);
             }
         }
 

@@ -6,6 +6,7 @@ using System.Data.Objects.DataClasses;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Wit.Organizations;
 using Wit.Services;
 using Wit.Window.Controls;
 using Xunit;
@@ -222,20 +223,24 @@ namespace Wit.Tests
         }
 
         [Fact]
-        public void SetAllModifyWritesEveryFieldOfADetachedCopy()
+        public void SetAllModifyWritesEveryFieldButTheKeyOfATrackedOrDetachedUser()
         {
-            TestEntityManager manager = Manager;
-            manager.Add(new TestEntity { ID = "m1", Name = "old" });
+            UserManager manager = new UserManager();
+            User user = new User { ID = "m1", Name = "old" };
+            manager.Add(user);
             manager.Update();
-            manager.SetAllModify(new TestEntity { ID = "m1", Name = "new" });
+            user.UserName = "甲";
+            manager.SetAllModify(user);
             manager.Update();
-            Assert.Equal("new", ((TestEntity)manager.Get("m1")).Name);
+            manager.SetAllModify(new User { ID = "m1", Name = "new", UserName = "甲" });
+            manager.Update();
+            Assert.Equal(new[] { "m1", "new", "甲" }, new[] { user.ID, manager.Get("m1").Name, manager.Get("m1").UserName });
 
-            TestEntity copy = new TestEntity { ID = "m1", Name = "newer", EntityKey = new EntityKey("TestEntities", "ID", "m1") };
+            User copy = new User { ID = "m1", Name = "newer", EntityKey = new EntityKey("Users", "ID", "m1") };
             manager.DataContext.Attach(copy);
             EFExtension.SetAllModified(copy, manager.DataContext);
             manager.Update();
-            Assert.Equal("newer", ((TestEntity)manager.Get("m1")).Name);
+            Assert.Equal("newer", manager.Get("m1").Name);
         }
 
         [Fact]
@@ -253,6 +258,10 @@ namespace Wit.Tests
             Assert.NotSame(item, itemCopy);
             Assert.Null(itemCopy.ID);
             Assert.Equal("item", itemCopy.Name);
+
+            User user = new UserManager().Clone(new User { ID = "u1", Name = "无组", EntityKey = new EntityKey("Users", "ID", "u1") });
+            Assert.Equal("无组", user.Name);
+            Assert.Null(user.DefaultGroup);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -38,6 +39,9 @@ namespace Wit.Tests
         readonly Desktop desktop;
         readonly WitSession session = WitSession.Instance;
         readonly Dictionary<string, string> props = ServiceManager.SystemService.SystemProperties;
+        readonly Dictionary<string, string> connects = ServiceManager.DataConnects.ConnectString;
+        readonly string oldConnect = ServiceManager.DataConnects.ConnectString["Wit"];
+        readonly string database = Path.GetTempFileName();
 
         public DesktopTests()
         {
@@ -59,6 +63,8 @@ namespace Wit.Tests
                 typeof(WitSession).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(session, null);
             props.Remove("SafeAssembly");
             props.Remove("SafeClass");
+            connects["Wit"] = oldConnect;
+            File.Delete(database);
             ResetChecker();
             typeof(PurviewManager).GetField("purview", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ServiceManager.PurviewManager, null);
         }
@@ -73,14 +79,14 @@ namespace Wit.Tests
         {
             props["SafeAssembly"] = "Module.Tests.dll";
             props["SafeClass"] = "Wit.Tests.LoginChecker";
-            Group group = new Group { ID = "G1", Name = "管理组" };
-            Role role = new Role { ID = "R1", Name = "管理员" };
-            IUserManager users = ServiceManager.ComponentService.GetManager<IUser>("User") as IUserManager;
-            users.Add(new User { ID = "U1", Name = "admin", UserName = "张三", Password = "pw", DefaultGroup = group, DefaultRole = role });
-            users.Add(new User { ID = "U2", Name = "nogroup", Password = "pw", DefaultRole = role });
-            users.Add(new User { ID = "U3", Name = "norole", Password = "pw", DefaultGroup = group });
-            users.Update();
-            return users;
+            // 用户库从起始文件装载：默认组和角色取组、角色集中行的键
+            File.WriteAllText(database, "<Database><Groups Type='Wit.Organizations.Group, Module'><Row ID='G1' Name='管理组' /></Groups>"
+                + "<Roles Type='Wit.Organizations.Role, Module'><Row ID='R1' Name='管理员' /></Roles><Users Type='Wit.Organizations.User, Module'>"
+                + "<Row ID='U1' Name='admin' UserName='张三' Password='pw' DefaultGroup='G1' DefaultRole='R1' />"
+                + "<Row ID='U2' Name='nogroup' Password='pw' DefaultRole='R1' /><Row ID='U3' Name='norole' Password='pw' DefaultGroup='G1' /></Users></Database>");
+            connects["Wit"] = "Data Source=127.0.0.1;AttachDbFilename=" + database;
+            ServiceManager.ComponentService.DocumentPath = ServiceManager.ComponentService.DocumentPath;
+            return ServiceManager.ComponentService.GetManager<IUser>("User") as IUserManager;
         }
 
         // Runs action while a timer hands each new top modal window to answer (after the tick, so
@@ -207,6 +213,14 @@ namespace Wit.Tests
             session.Login(admin);
             Assert.True(session.IsLogined && admin.IsLogin);
             Assert.Same(admin, session.CurrentUser);
+        }
+
+        [Fact]
+        public void PickerListsTheStoresUsersByName()
+        {
+            UseTestChecker();
+            using (var form = new SelectComponentForm<IUser>("User"))
+                Assert.Equal(new[] { "admin", "nogroup", "norole" }, form.Controls.OfType<BaseTreeView>().Single().Nodes.Cast<TreeNode>().Select(n => n.Text));
         }
 
         [Fact]

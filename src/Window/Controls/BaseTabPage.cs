@@ -84,6 +84,7 @@ namespace Wit.Window.Controls
 				tabPage = new TabPage(component);
 				ComponentForm form = ServiceManager.ComponentService.GetPropertyForm(component);
 				if (form == null) return;
+				form.SetComponent(component);
 				form.SetParent(tabPage);
 
 				this.Controls.Add(tabPage);

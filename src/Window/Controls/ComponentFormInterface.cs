@@ -12,6 +12,11 @@ namespace Wit.Window.Controls
         /// </summary>
         void SetParent(Control control);
 
+        /// <summary>
+        /// 要显示的组件
+        /// </summary>
+        void SetComponent(IComponent component);
+
         void Show();
 
         void Show(IWin32Window owner);

@@ -54,7 +54,7 @@ namespace Wit.Window.Controls
                 brush = new SolidBrush(this.ForeColor);
             else
                 brush = new SolidBrush(Color.White);
-            e.Graphics.DrawString(component.ToString(), Font, brush, Bounds, ContentAlignment);
+            e.Graphics.DrawString(Items[e.Index].ToString(), Font, brush, Bounds, ContentAlignment);
             e.DrawFocusRectangle();
         }
 

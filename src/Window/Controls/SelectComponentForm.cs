@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Wit.Services;
 namespace Wit.Window.Controls
 {
     /// <summary>
@@ -9,7 +10,7 @@ namespace Wit.Window.Controls
     /// multi-select box switches the tree to check boxes.
     /// </summary>
     public class SelectComponentForm<T> : SelectForm<T>
-        where T : IComponent
+        where T : class, IComponent
     {
         private System.Windows.Forms.Panel buttonPanel;
         public System.Windows.Forms.Button propertyButton;
@@ -36,6 +37,10 @@ namespace Wit.Window.Controls
             okButton.Click += OnOk;
             treeView.Initialize();
             treeView.IsMulSelect = false;
+            // 列出该类型管理器中的组件
+            if (componentType != null)
+                foreach (T component in ServiceManager.ComponentService.GetManager<T>(componentType).Get())
+                    treeView.Nodes.Add(new BaseTreeNode(component));
         }
         public override T SelectedComponent
         {
