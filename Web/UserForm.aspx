@@ -1,2 +1,2 @@
 <%@ Page Language="C#" Inherits="Wit.WebStart.UserForm" %>
-<html><body><p><%= View %>: <%= Component.Name %></p></body></html>
+<html><body><p><%= View %>: <%= Server.HtmlEncode(Component.Name) %></p></body></html>
