@@ -189,6 +189,23 @@ namespace Wit.Tests
         }
 
         [Fact]
+        public void IconButtonKeepsItsHoverBorderUntilThePointerLeaves()
+        {
+            IconPanel icons = Show(new IconPanel { Size = new Size(100, 200) });
+            icons.AddButton("a", new Bitmap(32, 32), "a", (s, e) => { });
+            PictureBox icon = icons.IconButton;
+            Point at = icon.Location;
+            // 指针真的停在图标上：Mono 换边框时送来的 MouseLeave 不收回边框
+            Cursor.Position = icon.PointToScreen(new Point(16, 16));
+            Ui.Raise(icon, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 16, 16, 0));
+            for (int i = 0; i < 30; i++, System.Threading.Thread.Sleep(10)) Application.DoEvents();
+            Assert.Equal(new object[] { BorderStyle.FixedSingle, at - new Size(1, 1) }, new object[] { icon.BorderStyle, icon.Location });
+            Cursor.Position = icons.PointToScreen(new Point(0, 150));
+            Ui.Raise(icon, "OnMouseLeave", EventArgs.Empty);
+            Assert.Equal(new object[] { BorderStyle.None, at }, new object[] { icon.BorderStyle, icon.Location });
+        }
+
+        [Fact]
         public void DrawChartDrawsAxesBarsLinesAndTakesOnlyFullData()
         {
             DrawChart chart = new DrawChart();

@@ -37,7 +37,7 @@ namespace Wit.Window.Controls
         }
         private void OnMouseLeave(object sender, EventArgs e)
         {
-            if (mouseEnter == true)
+            if (mouseEnter == true && !RectangleToScreen(ClientRectangle).Contains(MousePosition))
             {
                 this.BorderStyle = BorderStyle.None;
                 this.Location += new Size(1, 1);
