@@ -190,14 +190,34 @@ namespace Wit.Tests
                 root.Nodes.Add(new BaseTreeNode(a));
                 root.Nodes.Add(new BaseTreeNode(b));
 
+                // 点属性，返回以模态打开的属性窗口（随即关闭）
+                Func<TestPartForm> property = () =>
+                {
+                    TestPartForm shown = null;
+                    using (var timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true })
+                    {
+                        timer.Tick += delegate
+                        {
+                            shown = Application.OpenForms.OfType<TestPartForm>().FirstOrDefault(f => f.Modal);
+                            if (shown == null) return;
+                            timer.Stop();
+                            shown.DialogResult = DialogResult.Cancel;
+                        };
+                        form.propertyButton.PerformClick();
+                    }
+                    return shown;
+                };
                 DialogResult result = Modal(form, () =>
                 {
                     tree.SelectedNode = root;
                     form.okButton.PerformClick();
                     Assert.Equal(DialogResult.None, form.DialogResult);
+                    Assert.Null(property());
                     tree.SelectedNode = (BaseTreeNode)root.Nodes[1];
                     Assert.Same(b, form.SelectedComponent);
                     Assert.Same(b, form.SelectedComponents.Single());
+                    TestPartForm shownForm = property();
+                    Assert.True(shownForm.Owner == form && shownForm.Component == b && shownForm.NameBox.Text == "B");
 
                     mul.Checked = true;
                     Assert.True(tree.CheckBoxes);

@@ -209,12 +209,15 @@ namespace Wit.Tests
         public void DrawChartDrawsAxesBarsLinesAndTakesOnlyFullData()
         {
             DrawChart chart = new DrawChart();
-            Assert.False(chart.SetData(new int[12]));
-            Assert.True(chart.SetData(Enumerable.Repeat(30, 13).ToArray()));
             using (Bitmap b = new Bitmap(600, 500))
             using (chart.g = Graphics.FromImage(b))
             {
                 Func<int, int, Color> at = (x, y) => b.GetPixel(x, y);
+                // 自带的13个样例值按默认13个刻度画线，末点在474,450-70*3
+                chart.DrawLineData(Color.Blue, 1);
+                Assert.Equal(Color.Blue.ToArgb(), at(474, 240).ToArgb());
+                Assert.False(chart.SetData(new int[12]));
+                Assert.True(chart.SetData(Enumerable.Repeat(30, 13).ToArray()));
                 chart.g.Clear(Color.White);
                 chart.DrawCross(Brushes.Black, 1, true);
                 chart.DrawChartName("资金图", new Font("宋体", 12), Brushes.Black);
@@ -229,7 +232,8 @@ namespace Wit.Tests
                 chart.Xcenter = false;
                 chart.DrawLineData(Color.Blue, 1);
                 chart.DrawRecData(Color.Lime, 20);
-                Assert.Equal(new[] { Color.Blue, Color.Blue, Color.Lime }.Select(c => c.ToArgb()), new[] { at(200, 320), at(200, 360), at(95, 400) }.Select(c => c.ToArgb()));
+                // 每个X刻度一根柱，第13根在454..474
+                Assert.Equal(new[] { Color.Blue, Color.Blue, Color.Lime, Color.Lime }.Select(c => c.ToArgb()), new[] { at(200, 320), at(200, 360), at(95, 400), at(455, 400) }.Select(c => c.ToArgb()));
             }
         }
 

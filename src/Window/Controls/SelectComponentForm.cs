@@ -122,6 +122,10 @@ namespace Wit.Window.Controls
             }
             if (PropertyBaseSerializer != null)
             {
+                ComponentForm form = ServiceManager.ComponentService.GetPropertyForm(PropertyBaseSerializer);
+                if (form == null) return;
+                form.SetComponent(PropertyBaseSerializer);
+                form.ShowDialog(this);
             }
         }
 

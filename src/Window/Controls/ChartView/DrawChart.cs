@@ -171,8 +171,8 @@ namespace Wit.Window.Controls.ChartView{
 			xcenter=false;
 			xlinelength=400;
 			ylinelength=400;
-			// Twelve sample values, one fewer than the default XPercent of 13.
-			data=new int[]{80,50,48,56,75,21,62,12,45,110,90,20};			
+			// Thirteen sample values, one per default X tick.
+			data=new int[]{80,50,48,56,75,21,62,12,45,110,90,20,70};			
 		}
 		/// <summary>
 		/// 初始化参数。
@@ -342,8 +342,7 @@ namespace Wit.Window.Controls.ChartView{
 		/// </summary>
 		public void DrawLineData(System.Drawing.Color color,int linewidth){
 			System.Drawing.Pen	pen=new System.Drawing.Pen(new System.Drawing.SolidBrush(color),(float)linewidth);
-			// One point per X tick, so Data needs at least XPercent entries; the default 12 values
-			// against 13 ticks do not meet this.
+			// One point per X tick, so Data needs at least XPercent entries.
 			System.Drawing.Point[] points=new System.Drawing.Point[this.XPercent];
 			for(int i=0;i<this.XPercent;i++){
 				if(this.Xcenter){
@@ -366,8 +365,8 @@ namespace Wit.Window.Controls.ChartView{
 		public void DrawRecData(System.Drawing.Color color,int recwidth){
 			System.Drawing.SolidBrush brush=new System.Drawing.SolidBrush(color);
 			System.Drawing.Pen pen=new System.Drawing.Pen(brush);
-			// Draws one bar per Y tick, reading data[0] to data[YPercent-1].
-			for(int i=0;i<ypercent;i++){
+			// Draws one bar per X tick, reading data[0] to data[XPercent-1].
+			for(int i=0;i<xpercent;i++){
 				// Uses the same value-to-pixel mapping as the centred line, with the bar centred
 				// in its X interval: a 30-pixel step and width 20 give a 5-pixel inset.
 				this.g.FillRectangle(brush,80+i*this.xlinelength/this.xpercent+(this.xlinelength/xpercent-recwidth)/2,this.height-80-(this.data[i]-this.ystartvalue)*this.ylinelength/this.ypercentvalue/this.ypercent,recwidth,(this.data[i]-this.ystartvalue)*this.ylinelength/this.ypercentvalue/this.ypercent);
