@@ -65,7 +65,7 @@ namespace Wit
             get
             {
                 if (IsWebSession)
-                    session = HttpContext.Current.Session["WitSession"] as WitSession;
+                    return HttpContext.Current.Session["WitSession"] as WitSession;
                 else
                     if (session == null)
                         session = new WitSession();
