@@ -53,7 +53,7 @@ namespace Wit
                         /*不是为EntityKey,EntityState,EntityReference<>的属性 */
                         if (myProperty.PropertyType != typeof(EntityKey) &&
                             myProperty.PropertyType != typeof(EntityState) &&
-                            myProperty.PropertyType != typeof(EntityReference<>))
+                            !(myProperty.PropertyType.IsGenericType && myProperty.PropertyType.GetGenericTypeDefinition() == typeof(EntityReference<>)))
                         {
                             // Properties without a navigation attribute, and null navigation
                             // values, are assigned directly; reference-typed values end up as the

@@ -47,6 +47,7 @@ namespace Wit.Tests
         public string ID { get; set; }
         [EdmScalarProperty]
         public string Name { get; set; }
+        public EntityReference<TestEntity> OwnerReference { get; set; } = new EntityReference<TestEntity>();
     }
 
     public class NumberEntity : TestComponent
@@ -258,6 +259,7 @@ namespace Wit.Tests
             Assert.NotSame(item, itemCopy);
             Assert.Null(itemCopy.ID);
             Assert.Equal("item", itemCopy.Name);
+            Assert.NotSame(item.OwnerReference, itemCopy.OwnerReference);
 
             User user = new UserManager().Clone(new User { ID = "u1", Name = "无组", EntityKey = new EntityKey("Users", "ID", "u1") });
             Assert.Equal("无组", user.Name);
