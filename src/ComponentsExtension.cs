@@ -29,8 +29,10 @@ namespace Wit
             object newEntity = Activator.CreateInstance(entityObject.GetType());
 
             // Each copy records its source key and new object, so a self-reference with the same
-            // key can be pointed at this copy. Entries stay in the static list after the call
-            // returns.
+            // key can be pointed at this copy. The list is this thread's own and is emptied when the
+            // outermost call ends.
+            if (_tracking == null) _tracking = new List<SelfReferencesTracking>();
+            bool outermost = _tracking.Count == 0;
             _tracking.Add(new SelfReferencesTracking()
             {
                 EntitySetName = entityObject.EntityKey.EntitySetName,
@@ -79,10 +81,7 @@ namespace Wit
                                         {
                                             if (newReferencedEntityObject == null)
                                             {
-                                                // Key values are compared as object references, so
-                                                // boxed values match only when they are the same
-                                                // instance.
-                                                if (innerAlreadyCalledMyItemKey.Key == innerMyItemKey.Key && innerAlreadyCalledMyItemKey.Value == innerMyItemKey.Value)
+                                                if (innerAlreadyCalledMyItemKey.Key == innerMyItemKey.Key && Equals(innerAlreadyCalledMyItemKey.Value, innerMyItemKey.Value))
                                                 {
                                                     newReferencedEntityObject = calledEntityObj.NewEntityObject;
                                                 }
@@ -133,14 +132,17 @@ namespace Wit
                 {
                     // A failure on any property aborts the whole copy; the original exception is
                     // kept as InnerException.
+                    _tracking.Clear();
                     throw new Exception("Error On Clone EntityObject", ex);
                 }
             }
+            if (outermost) _tracking.Clear();
             return newEntity as EntityObject;
         }
         #region EntityFrameworkClone
         //EntityFramework5.0 Function
-        public static readonly List<SelfReferencesTracking> _tracking = new List<SelfReferencesTracking>();
+        [ThreadStatic]
+        public static List<SelfReferencesTracking> _tracking;
         #endregion
         #endregion
         /// <summary>

@@ -260,6 +260,13 @@ namespace Wit.Tests
             Assert.Null(itemCopy.ID);
             Assert.Equal("item", itemCopy.Name);
             Assert.NotSame(item.OwnerReference, itemCopy.OwnerReference);
+            TestEntity again = Manager.Clone(root);
+            Assert.Same(again, again.Parent);
+            // the parent is the same row read as a second object
+            TestEntity node = new TestEntity { EntityKey = new EntityKey("TestEntities", "ID", 7) };
+            node.Parent = new TestEntity { EntityKey = new EntityKey("TestEntities", "ID", 7) };
+            TestEntity nodeCopy = Manager.Clone(node);
+            Assert.Same(nodeCopy, nodeCopy.Parent);
 
             User user = new UserManager().Clone(new User { ID = "u1", Name = "无组", EntityKey = new EntityKey("Users", "ID", "u1") });
             Assert.Equal("无组", user.Name);
