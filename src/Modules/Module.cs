@@ -172,10 +172,11 @@ namespace Wit.Modules
 
             // CloseView can refuse. In that case nothing is disposed and false is returned.
             if (view != null && !view.CloseView()) return false;
-            // Only the parts that were actually created are disposed.
+            // Only the parts that were actually created are disposed; the next read creates them anew.
             if (view != null) view.Dispose();
             if (mainMenu != null) mainMenu.Dispose();
             if (viewToolbar != null) viewToolbar.Dispose();
+            view = null; mainMenu = null; viewToolbar = null;
 
             return true;
         }

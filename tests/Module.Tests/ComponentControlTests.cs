@@ -80,6 +80,7 @@ namespace Wit.Tests
                 Assert.False(module.Close() || view.IsDisposed);
                 view.MayClose = true;
                 Assert.True(module.Close() && view.IsDisposed);
+                Assert.False(module.View.IsDisposed);
             }
         }
 
