@@ -126,7 +126,7 @@ namespace Wit.Services
         public int GetComponentImageIndex(IComponent component)
         {
             string name = ShellHelper.GetComponentType(component);
-            if (!componentImages.ContainsKey(name)) GetComponentImage(component);
+            GetComponentImage(name);
             string fimagename = (string)componentImages[name];
             return (int)imageOrders[fimagename];
         }

@@ -189,6 +189,9 @@ namespace Wit.Tests
                 Assert.Equal(0, r.GetComponentImageIndex(new ResPart()));
                 Assert.Equal(r.ImagesPath + "module.gif", r.GetComponentImagePath("ResPart"));
                 Assert.Throws<KeyNotFoundException>(() => r.GetComponentImage("NoPart"));
+                r = new ResourceService();
+                r.GetComponentImagePath("ResPart");
+                Assert.Equal(0, r.GetComponentImageIndex(new ResPart()));
             }
             finally
             {
