@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.Linq.Expressions;
 using System.Data;
@@ -139,11 +140,11 @@ namespace Wit
             }
         }
 
-        private static Dictionary<string, string> lstEntitySQL = new Dictionary<string, string>();
+        private static ConcurrentDictionary<string, string> lstEntitySQL = new ConcurrentDictionary<string, string>();
         public virtual T Get(string componentID)
         {
             // The SQL text is cached per entity type in a static dictionary shared by all
-            // instances, and not guarded against concurrent use.
+            // instances and threads.
             var cKey = typeof(T).AssemblyQualifiedName;
             string strSQL = null;
             if(!lstEntitySQL.TryGetValue(cKey,out strSQL))
@@ -174,7 +175,7 @@ namespace Wit
                 }
                 // A null entry is cached too, so types without a key property always take the scan
                 // path below.
-                lstEntitySQL.Add(cKey, strSQL);
+                lstEntitySQL[cKey] = strSQL;
             }
             if (strSQL != null && strSQL != "")
             {
