@@ -60,8 +60,10 @@ namespace Wit.Services
         /// 装载组件
         /// </summary>
         protected virtual void LoadComponents() {
-            componentProperties = new Dictionary<string, Dictionary<string, string>>();
-            managerList = new Dictionary<string, IComponentManager>();
+            // The maps are set only after the whole file is read, so a failed load is tried again.
+            componentProperties = null;
+            managerList = null;
+            Dictionary<string, Dictionary<string, string>> loaded = new Dictionary<string, Dictionary<string, string>>();
             XDocument doc = XDocument.Load(DocumentPath);
             // The settings file must use this exact element name. If it is absent, the element is
             // null and the loop below throws.
@@ -77,7 +79,7 @@ namespace Wit.Services
                 // A repeated ID throws ArgumentException, and a Component without an ID throws
                 // NullReferenceException. The map is registered before the child entries are
                 // added, and it still receives them by reference.
-                componentProperties.Add(component.Attribute("ID").Value, dic);
+                loaded.Add(component.Attribute("ID").Value, dic);
                 XElement manager = component.Element("ManagerModule");
                 if (manager != null) {
                     // Assembly and Class are required whenever the child element exists, otherwise
@@ -100,6 +102,8 @@ namespace Wit.Services
                     dic.Add("PUrl", weblink.Attribute("Address").Value);
                 }
             }
+            componentProperties = loaded;
+            managerList = new Dictionary<string, IComponentManager>();
         }
 
         /// <summary>

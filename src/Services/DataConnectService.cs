@@ -45,8 +45,9 @@ namespace Wit.Services
         public Dictionary<string, string> ConnectString {
             get
             {
-                // Loaded on first read only; later file changes need DocumentPath set again.
-                if (connstrings == null)
+                // Loaded on first read, and again while a failed load left it empty; later file
+                // changes need DocumentPath set again.
+                if (connstrings == null || connstrings.Count == 0)
                     LoadDataConfig();
                 return connstrings;
             }
