@@ -22,8 +22,8 @@ namespace Wit
         /// <param name="file">文件名</param>
         public static void Run(string file)
         {
-            // Start failures (missing file, no associated program) are only written to the
-            // console; the caller is never told the launch failed.
+            // Start failures (missing file, no associated program) are written to the console and
+            // passed on to the caller.
             try
             {
                 ProcessStartInfo psi = new ProcessStartInfo();
@@ -31,10 +31,12 @@ namespace Wit
                 Process currentProcess = new Process();
                 currentProcess.StartInfo = psi;
                 currentProcess.Start();
+                currentProcess.Dispose();
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
         /// <summary>
@@ -56,6 +58,7 @@ namespace Wit
                 // Blocks the calling thread until the child exits, so calling this from the UI
                 // thread freezes the window.
                 currentProcess.WaitForExit();
+                currentProcess.Dispose();
                 result = 0;
             }
             catch (Exception ex)
