@@ -268,10 +268,14 @@ namespace Wit
             {
                 throw;
             }
-            isLogined = true;
             IUserManager svc = ServiceManager.ComponentService.GetManager<IUser>("User") as IUserManager;
 
             IUser curUser = svc.Get(user.ID);
+            if (curUser == null)
+            {
+                throw new Exception("用户名称错误！");
+            }
+            isLogined = true;
             curUser.IsLogin = true;
             curUser.LoginIP = ShellHelper.GetMachineIP();
             svc.Update();
@@ -298,6 +302,8 @@ namespace Wit
                 SessionLogouted();
             isLogined = false;
             this.curUser = null;
+            curGroup = null;
+            curRole = null;
 
             try
             {
