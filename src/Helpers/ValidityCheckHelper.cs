@@ -25,9 +25,8 @@ namespace Wit.Helpers
         public static bool IsInt(object  value)
         {
            
-            // A value that converts to 0 is reported as not an integer, so a genuine zero also
-            // returns false.
-            if (ConvertHelper.GetInt(value) == 0) 
+            int result;
+            if (value == null || !int.TryParse(value.ToString(), out result))
             {
                 return false;
             }

@@ -19,7 +19,7 @@ namespace Wit.Properties
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Data Source=.\\SQLEXPRESS;AttachDbFilenameE:\\项目文件\\基础框架\\InforCenter2008\\bak\\Wit.mdf;" +
+        [global::System.Configuration.DefaultSettingValueAttribute("Data Source=.\\SQLEXPRESS;AttachDbFilename=E:\\项目文件\\基础框架\\InforCenter2008\\bak\\Wit.mdf;" +
             "Integrated Security=True;Connect Timeout=30;User Instance=True")]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.ConnectionString)]
         public string WitConnectionString1

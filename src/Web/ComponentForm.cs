@@ -130,15 +130,15 @@ namespace Wit.Web
 
         /// <summary>
         /// The false argument lets the page finish running instead of ending the response. The
-        /// message is added to the URL without encoding.
+        /// message is URL-encoded into the query string.
         /// </summary>
         protected virtual void ShowException(string msg)
         {
-            Response.Redirect("~/Error?message=" + msg, false);
+            Response.Redirect("~/Error?message=" + HttpUtility.UrlEncode(msg), false);
         }
         protected virtual void ShowSuccess(string msg)
         {
-            Response.Redirect("~/MsgBox?message=" + msg, false);
+            Response.Redirect("~/MsgBox?message=" + HttpUtility.UrlEncode(msg), false);
         }
     }
 }
