@@ -213,9 +213,9 @@ namespace Wit.Tests
             using (chart.g = Graphics.FromImage(b))
             {
                 Func<int, int, Color> at = (x, y) => b.GetPixel(x, y);
-                // 自带的13个样例值按默认13个刻度画线，末点在474,450-70*3
+                // 自带的13个样例值按默认13个刻度画线，末点在474,450-70*33/10
                 chart.DrawLineData(Color.Blue, 1);
-                Assert.Equal(Color.Blue.ToArgb(), at(474, 240).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), at(474, 219).ToArgb());
                 Assert.False(chart.SetData(new int[12]));
                 Assert.True(chart.SetData(Enumerable.Repeat(30, 13).ToArray()));
                 chart.g.Clear(Color.White);
@@ -223,17 +223,17 @@ namespace Wit.Tests
                 chart.DrawChartName("资金图", new Font("宋体", 12), Brushes.Black);
                 Assert.True(at(300, 420).B == 0 && at(80, 200).B == 0 && Ui.HasInk(b, new Rectangle(270, 30, 60, 16)));
 
-                // 柱状图每单位3像素：80高240、50高150，都从450往上
+                // 柱高按Y轴刻度（每10单位33像素）：80顶到标签80的186、50顶到285，都从450往上
                 chart.DrawChartBody(new[] { 80, 50 }, chart.g);
-                Assert.Equal(new[] { Color.Red, Color.White, Color.Red }.Select(c => c.ToArgb()), new[] { at(115, 250), at(145, 250), at(145, 350) }.Select(c => c.ToArgb()));
+                Assert.Equal(new[] { Color.Red, Color.White, Color.Red }.Select(c => c.ToArgb()), new[] { at(115, 190), at(145, 250), at(145, 290) }.Select(c => c.ToArgb()));
 
-                // 居中折线按刻度：420-30*400/10/12=320；不居中按每单位3像素：450-90=360
+                // 居中折线从第一个刻度95起：420-30*400/10/12=320；不居中按柱的刻度：450-30*33/10=351
                 chart.DrawLineData(Color.Blue, 1);
                 chart.Xcenter = false;
                 chart.DrawLineData(Color.Blue, 1);
                 chart.DrawRecData(Color.Lime, 20);
                 // 每个X刻度一根柱，第13根在454..474
-                Assert.Equal(new[] { Color.Blue, Color.Blue, Color.Lime, Color.Lime }.Select(c => c.ToArgb()), new[] { at(200, 320), at(200, 360), at(95, 400), at(455, 400) }.Select(c => c.ToArgb()));
+                Assert.Equal(new[] { Color.Blue, Color.Blue, Color.Blue, Color.Lime, Color.Lime }.Select(c => c.ToArgb()), new[] { at(110, 320), at(200, 320), at(200, 351), at(95, 400), at(455, 400) }.Select(c => c.ToArgb()));
             }
         }
 

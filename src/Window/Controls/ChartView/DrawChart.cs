@@ -313,9 +313,9 @@ namespace Wit.Window.Controls.ChartView{
 			g.DrawString(this.XName,new System.Drawing.Font("宋体",10),brush,this.XLineLength+100,this.YLineLength+70);
 			g.DrawString(this.YName,new System.Drawing.Font("宋体",10),brush,105,50);
 			for(int i=0;i<data.Length;i++){
-				// Fixed scale of 3 pixels per unit: a value of 80 becomes a bar 240 pixels high,
-				// whatever YLineLength is.
-				int percent=300*data[i]/100;				
+				// Same scale as the Y labels: with a 33-pixel tick per 10 units a value of 80
+				// becomes a bar 264 pixels high, up to the label 80.
+				int percent=data[i]*(this.YLineLength/this.YPercent)/this.ypercentvalue;				
 								
 				// Each bar is 20 pixels wide and centred in its interval: a 30-pixel step gives a
 				// left edge 5 pixels into it.
@@ -346,15 +346,15 @@ namespace Wit.Window.Controls.ChartView{
 			System.Drawing.Point[] points=new System.Drawing.Point[this.XPercent];
 			for(int i=0;i<this.XPercent;i++){
 				if(this.Xcenter){
-					points[i].X=100+this.XLineLength/this.XPercent/2+i*this.XLineLength/this.XPercent;
+					points[i].X=80+this.XLineLength/this.XPercent/2+i*this.XLineLength/this.XPercent;
 					// Scales by value: (80-0)*400/10/12 = 266 pixels above the DrawCross baseline
 					// at Height-80.
 					points[i].Y=this.Height-80-(this.Data[i]-this.YStartValue)*this.YLineLength/this.YPercentValue/this.YPercent;
 				}else{
-					// Centred mode starts at x = 100 rather than the 80 used by DrawCross; this
-					// branch uses DrawChartBody's layout and its 3 pixels per unit.
+					// This branch uses DrawChartBody's layout and its scale of one Y tick per
+					// YPercentValue units.
 					points[i].X=100+(this.XLineLength/this.XPercent/2-10)+i*this.XLineLength/this.XPercent;
-					points[i].Y=this.YLineLength+50-this.Data[i]*3;
+					points[i].Y=this.YLineLength+50-this.Data[i]*(this.YLineLength/this.YPercent)/this.YPercentValue;
 				}
 			}
 			this.g.DrawLines(pen,points);		
