@@ -139,6 +139,7 @@ namespace Wit.Tests
                 new Bitmap(16, 16).Save(Path.Combine(dir, "a.gif"), ImageFormat.Gif);
                 new Bitmap(32, 16).Save(Path.Combine(dir, "b.jpg"), ImageFormat.Jpeg);
                 new Bitmap(16, 16).Save(Path.Combine(dir, "c.png"), ImageFormat.Png);
+                File.WriteAllText(Path.Combine(dir, "readme"), "不是图片"); // 没有扩展名
                 ImageSelectButton button = Show(new ImageSelectButton { ImagePath = dir, ImageSize = new Size(16, 16) });
                 button.PerformClick();
                 button.PerformClick(); // 已打开时不再开第二个
@@ -149,7 +150,7 @@ namespace Wit.Tests
                 Assert.Equal(new Size(16, 16), button.Image.Size);
                 Assert.True(panel.IsDisposed && !button.open);
 
-                // 没有过滤、不限尺寸时列出全部文件
+                // 没有过滤、不限尺寸时列出全部图片
                 button.ImageFilter = null;
                 button.ImageSize = Size.Empty;
                 button.PerformClick();

@@ -176,18 +176,19 @@ namespace Wit.Window.Controls
 
             for (int i = 0; i < FileCollection.Count; i++)
             {
-                int index = FileCollection[i].LastIndexOf('.');
-                // Extension from the last dot, e.g. "C:\img\a.jpg" gives "*.jpg". The comparison
-                // is case-sensitive, so "A.JPG" does not match "*.jpg".
-                string tt = "*" + FileCollection[i].Substring(index, FileCollection[i].Length - index);
-                // A null or empty filter lists every file in the directory, and each one is opened
-                // as a Bitmap.
+                // Extension from the last dot, e.g. "C:\img\a.jpg" gives "*.jpg", and a name
+                // without one gives "*". The comparison is case-sensitive, so "A.JPG" does not
+                // match "*.jpg".
+                string tt = "*" + Path.GetExtension(FileCollection[i]);
+                // A null or empty filter lists every file in the directory that opens as a Bitmap.
                 if (ImageFilter == null || ImageFilter == "")
                 {
                     FileInfo fi = new FileInfo(FileCollection[i]);
                     string name = fi.Name;
                     Item p = new Item();
-                    Bitmap PCB = new Bitmap(FileCollection[i]);
+                    Bitmap PCB;
+                    try { PCB = new Bitmap(FileCollection[i]); }
+                    catch (ArgumentException) { continue; }
                     // An ImageSize of 0x0 means any size. Otherwise only images of exactly that
                     // pixel size are listed, e.g. only 32x32.
                     if (ImageSize == new Size(0, 0))
