@@ -189,6 +189,7 @@ namespace Wit.Tests
                 tree.Nodes.Add(root);
                 root.Nodes.Add(new BaseTreeNode(a));
                 root.Nodes.Add(new BaseTreeNode(b));
+                root.Nodes.Add(new BaseTreeNode(new TestCoderItem("码", "9")));
 
                 // 点属性，返回以模态打开的属性窗口（随即关闭）
                 Func<TestPartForm> property = () =>
@@ -212,6 +213,10 @@ namespace Wit.Tests
                     tree.SelectedNode = root;
                     form.okButton.PerformClick();
                     Assert.Equal(DialogResult.None, form.DialogResult);
+                    tree.SelectedNode = (BaseTreeNode)root.Nodes[2]; // 别的类型
+                    form.okButton.PerformClick();
+                    Assert.Equal(DialogResult.None, form.DialogResult);
+                    tree.SelectedNode = root;
                     Assert.Null(property());
                     tree.SelectedNode = (BaseTreeNode)root.Nodes[1];
                     Assert.Same(b, form.SelectedComponent);
@@ -222,7 +227,7 @@ namespace Wit.Tests
                     mul.Checked = true;
                     Assert.True(tree.CheckBoxes);
                     Assert.Null(form.SelectedComponent);
-                    root.Nodes[0].Checked = root.Nodes[1].Checked = true;
+                    root.Checked = root.Nodes[0].Checked = root.Nodes[1].Checked = true; // 先勾的根没有组件
                     Assert.Equal(new[] { a, b }, form.SelectedComponents);
                     form.okButton.PerformClick();
                 });

@@ -46,23 +46,22 @@ namespace Wit.Window.Controls
         {
             get
             {
-                // In check-box mode this returns the first checked node. The cast is not filtered,
-                // unlike SelectedComponents, so a checked node of another type throws
-                // InvalidCastException.
+                // In check-box mode this returns the first checked node whose component is a T,
+                // skipping null and other types as SelectedComponents does.
                 if (treeView.CheckBoxes)
                 {
                     using (var enumerator = treeView.CheckedNodes.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
-                            return (T)enumerator.Current.Component;
+                            if (enumerator.Current.Component is T) return (T)enumerator.Current.Component;
                         }
                         return default(T);
                     }
                 }
                 else
                 {
-                    if (treeView.SelectedNode != null && treeView.SelectedNode.Component != null)
+                    if (treeView.SelectedNode != null && treeView.SelectedNode.Component is T)
                         return (T)treeView.SelectedNode.Component;
                     else
                         return default(T);
