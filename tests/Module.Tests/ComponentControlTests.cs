@@ -148,6 +148,9 @@ namespace Wit.Tests
                 Assert.Empty(root.Nodes);
 
                 parent.Fire(ComponentOperation.InsertedChild, a);
+                root.Nodes.Insert(0, new BaseTreeNode("组", "")); // 没有组件的子节点
+                parent.Fire(ComponentOperation.RemovedChild, a);
+                Assert.Equal("组", Texts(root.Nodes).Single());
                 parent.Fire(ComponentOperation.ClearedChildren);
                 Assert.Same(root, tree.SelectedNode);
                 Assert.Empty(root.Nodes);

@@ -135,7 +135,7 @@ namespace Wit.Window.Controls
                                 BaseTreeNode second = null;
                                 foreach (BaseTreeNode node1 in Nodes)
                                 {
-                                    if (node1.Component.Equals(args.Args))
+                                    if (node1.Component != null && node1.Component.Equals(args.Args))
                                     {
                                         second = node1;
                                         break;
