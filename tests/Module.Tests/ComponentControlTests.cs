@@ -368,6 +368,10 @@ namespace Wit.Tests
                     int firstInk = Enumerable.Range(0, 200).First(x => Enumerable.Range(0, 20).Any(y => bitmap.GetPixel(x, y).GetBrightness() < 0.5f));
                     Assert.InRange(firstInk, 16, 40);
                 }
+                // 有焦点而未选中的项文字仍用前景色
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    list.Draw(new DrawItemEventArgs(g, list.Font, new Rectangle(0, 0, 200, 20), 0, DrawItemState.Focus, Color.Black, Color.White));
+                Assert.True(Ui.HasInk(bitmap, new Rectangle(17, 2, 100, 16)));
             }
         }
 

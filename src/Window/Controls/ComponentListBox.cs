@@ -50,7 +50,7 @@ namespace Wit.Window.Controls
                 Bounds.Offset(img.Width, 0);
             }
             Brush brush = null;
-            if (e.State == DrawItemState.None)
+            if ((e.State & DrawItemState.Selected) == 0)
                 brush = new SolidBrush(this.ForeColor);
             else
                 brush = new SolidBrush(Color.White);
