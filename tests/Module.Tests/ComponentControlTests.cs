@@ -273,10 +273,12 @@ namespace Wit.Tests
             foreach (bool ok in new[] { true, false })
             {
                 var alone = new TestPartForm { Component = part };
+                bool loaded = false;
+                alone.Load += delegate { loaded = true; };
                 ((ComponentForm)alone).Show();
                 if (ok) alone.OnOk();
                 else alone.OnCancel();
-                Assert.True(alone.IsDisposed);
+                Assert.True(alone.IsDisposed && loaded);
             }
             Assert.Equal(2, ((TestManager<TestPart>)cs.GetManager("TestPart")).Updates);
         }

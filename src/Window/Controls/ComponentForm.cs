@@ -31,12 +31,13 @@ namespace Wit.Window.Controls
         }
 
         /// <summary>
-        /// Initialize runs on load, before the form is first shown. base.OnLoad is not called, so
-        /// Load event handlers never fire.
+        /// Initialize runs on load, before the form is first shown and before the Load event
+        /// handlers.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             this.Initialize();
+            base.OnLoad(e);
         }
 
         /// <summary>
