@@ -31,6 +31,14 @@ namespace CrystalDecisions.CrystalReports.Engine
                     database.Tables.Add(new Table(line.Substring(6)));
             }
         }
+
+        /// <summary>
+        /// Closes the report, which then holds no tables.
+        /// </summary>
+        public void Close()
+        {
+            database.Tables.Clear();
+        }
     }
 
     public class Database

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Windows.Forms;
 using Wit.Services;
 using Wit.Window.Controls;
@@ -53,6 +54,10 @@ namespace Wit.Tests
                     Assert.Contains("Report: User", text);
                     Assert.Contains("Table: User Server=127.0.0.1 Database=witdb", text);
                     Assert.Contains("Parameter: BillID=U001", text);
+                    // 再打印一张时关掉前一张报表
+                    var first = (ReportDocument)((CrystalReportViewer)form.Controls[0]).ReportSource;
+                    form.Component = new User { ID = "U002" };
+                    Assert.Empty(first.Database.Tables);
                 }
             });
         }

@@ -71,8 +71,11 @@ namespace Wit.Window.Controls
 				field.CurrentValues.Add(discreteValue); 
 				fields.Add(field); 
 
+				ReportDocument old = crystalReportViewer1.ReportSource as ReportDocument;
 				crystalReportViewer1.ParameterFieldInfo = fields;
 				crystalReportViewer1.ReportSource = r;
+				// The report shown before is closed, releasing its file and temporary files.
+				if(old != null) old.Close();
 			}
 		}
 
