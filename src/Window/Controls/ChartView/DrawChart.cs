@@ -236,13 +236,13 @@ namespace Wit.Window.Controls.ChartView{
 					this.g.DrawLine(pen,80+this.XLineLength/this.XPercent/2+n*this.XLineLength/this.XPercent,this.Height-80,80+this.XLineLength/this.XPercent/2+n*this.XLineLength/this.XPercent,this.Height-76);
 					// The label is shifted left by the digit count of XStartValue times half the
 					// font size: "1990" gives 4*10/2 = 20 pixels.
-					this.g.DrawString(Convert.ToString(this.XStartValue+n*this.XPercentValue),font,new System.Drawing.SolidBrush(Color.Black),80+this.XLineLength/this.XPercent/2+n*this.XLineLength/this.XPercent-(float)XStartValue.ToString().Length*(float)font.Size/2,this.Height-75);
+					this.g.DrawString(Convert.ToString(this.XStartValue+n*this.XPercentValue),font,System.Drawing.Brushes.Black,80+this.XLineLength/this.XPercent/2+n*this.XLineLength/this.XPercent-(float)XStartValue.ToString().Length*(float)font.Size/2,this.Height-75);
 				}
 			}
 			else{
 				for(n=0;n<xpercent;n++){					
 					this.g.DrawLine(pen,80+n*this.XLineLength/this.XPercent,this.height-80,80+n*this.XLineLength/this.XPercent,this.Height-76);
-					this.g.DrawString(Convert.ToString(this.XStartValue+n*this.XPercentValue),font,new System.Drawing.SolidBrush(Color.Black),80+n*this.XLineLength/this.XPercent-(float)XStartValue.ToString().Length*(float)font.Size/2,this.Height-75);
+					this.g.DrawString(Convert.ToString(this.XStartValue+n*this.XPercentValue),font,System.Drawing.Brushes.Black,80+n*this.XLineLength/this.XPercent-(float)XStartValue.ToString().Length*(float)font.Size/2,this.Height-75);
 				}
 			}
 			g.DrawLine(pen,80,this.Height-80,80,this.Height-80-this.YLineLength);
@@ -258,8 +258,10 @@ namespace Wit.Window.Controls.ChartView{
 				// Y ticks go upward from the origin by YLineLength/YPercent pixels, the first one
 				// at the origin.
 				this.g.DrawLine(pen,80,this.Height-80-n*this.YLineLength/this.YPercent,76,this.Height-80-n*this.YLineLength/this.YPercent);
-				this.g.DrawString(Convert.ToString(this.YStartValue+n*this.YPercentValue),font,new System.Drawing.SolidBrush(Color.Black),50,this.Height-85-n*this.YLineLength/this.YPercent);
+				this.g.DrawString(Convert.ToString(this.YStartValue+n*this.YPercentValue),font,System.Drawing.Brushes.Black,50,this.Height-85-n*this.YLineLength/this.YPercent);
 			}
+			font.Dispose();
+			pen.Dispose();
 		}
 		/// <summary>
 		/// 画出图表主题。
@@ -279,6 +281,7 @@ namespace Wit.Window.Controls.ChartView{
 			// Height and of DrawCross.
 			System.Drawing.Brush brush=new System.Drawing.SolidBrush(System.Drawing.Color.Black);
 			System.Drawing.Pen pen=new System.Drawing.Pen(brush,2);
+			System.Drawing.Font font=new System.Drawing.Font("宋体",10);
 			g.DrawLine(pen,100,50,100,this.YLineLength+50);
 			g.DrawLine(pen,100,this.YLineLength+50,100+this.XLineLength,this.YLineLength+50);
 			System.Drawing.Point[] y=new System.Drawing.Point[3];
@@ -302,16 +305,16 @@ namespace Wit.Window.Controls.ChartView{
 			for(int i=0;i<this.ypercent;i++){
 				g.DrawLine(pen,96,this.YLineLength+50-this.YLineLength/this.YPercent*i,100,this.YLineLength+50-this.YLineLength/this.YPercent*i);
 				n=i*this.ypercentvalue;
-				g.DrawString(n.ToString(),new System.Drawing.Font("宋体",10),brush,75,this.YLineLength+45-i*(this.YLineLength/this.YPercent));
+				g.DrawString(n.ToString(),font,brush,75,this.YLineLength+45-i*(this.YLineLength/this.YPercent));
 			}
 			for(int i=0;i<this.xpercent;i++){
 				g.DrawLine(pen,100+i*(this.XLineLength/this.XPercent),this.YLineLength+50,100+i*(this.XLineLength/this.XPercent),this.YLineLength+54);
 				// X labels count from 1 in steps of XPercentValue; XStartValue is not used here.
 				m=i*this.xpercentvalue+1;
-				g.DrawString(m.ToString(),new System.Drawing.Font("宋体",10),brush,95+i*(this.XLineLength/this.XPercent),this.YLineLength+60);
+				g.DrawString(m.ToString(),font,brush,95+i*(this.XLineLength/this.XPercent),this.YLineLength+60);
 			}
-			g.DrawString(this.XName,new System.Drawing.Font("宋体",10),brush,this.XLineLength+100,this.YLineLength+70);
-			g.DrawString(this.YName,new System.Drawing.Font("宋体",10),brush,105,50);
+			g.DrawString(this.XName,font,brush,this.XLineLength+100,this.YLineLength+70);
+			g.DrawString(this.YName,font,brush,105,50);
 			for(int i=0;i<data.Length;i++){
 				// Same scale as the Y labels: with a 33-pixel tick per 10 units a value of 80
 				// becomes a bar 264 pixels high, up to the label 80.
@@ -319,8 +322,11 @@ namespace Wit.Window.Controls.ChartView{
 								
 				// Each bar is 20 pixels wide and centred in its interval: a 30-pixel step gives a
 				// left edge 5 pixels into it.
-				g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Red),new System.Drawing.Rectangle((100+i*(this.XLineLength/this.XPercent)+(this.XLineLength/this.XPercent/2-10)),this.YLineLength+50-percent,20,percent));
+				g.FillRectangle(System.Drawing.Brushes.Red,new System.Drawing.Rectangle((100+i*(this.XLineLength/this.XPercent)+(this.XLineLength/this.XPercent/2-10)),this.YLineLength+50-percent,20,percent));
 			}
+			font.Dispose();
+			pen.Dispose();
+			brush.Dispose();
 		}
 		/// <summary>
 		/// 设置数据，设置值的个数必须等于离散数。
