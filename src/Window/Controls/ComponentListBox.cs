@@ -55,6 +55,7 @@ namespace Wit.Window.Controls
             else
                 brush = new SolidBrush(Color.White);
             e.Graphics.DrawString(Items[e.Index].ToString(), Font, brush, Bounds, ContentAlignment);
+            brush.Dispose();
             e.DrawFocusRectangle();
         }
 

@@ -211,6 +211,7 @@ namespace Wit.Window.Controls
                             p.strMsg2 = "NONE";
                             imagePanel.AddItem(p);
                         }
+                        else PCB.Dispose();
                     }
                 }
                 else
@@ -243,6 +244,7 @@ namespace Wit.Window.Controls
                                 p.strMsg2 = "NONE";
                                 imagePanel.AddItem(p);
                             }
+                            else PCB.Dispose();
                         }
                     }
                 }
