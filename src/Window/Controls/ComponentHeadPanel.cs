@@ -25,6 +25,7 @@ namespace Wit.Window.Controls
             {
                 if (value != null && component != value)
                 {
+                    if (component != null) component.Operation -= onComponentOperation;
                     component = value;
                     label.Image = ServiceManager.ResourceService.GetComponentImage(component);
 
@@ -51,9 +52,10 @@ namespace Wit.Window.Controls
         /// </summary>
         public bool IsShowDownLine
         {
-            get { return lineBar.Visible; }
+            get { return isShowDownLine; }
             set 
             {
+                isShowDownLine = value;
                 lineBar.Visible = value;
                 OnResize(System.EventArgs.Empty);
             }
@@ -99,6 +101,7 @@ namespace Wit.Window.Controls
         {
             if (disposing)
             {
+                if (component != null) component.Operation -= onComponentOperation;
                 if (components != null)
                 {
                     components.Dispose();
@@ -156,6 +159,7 @@ namespace Wit.Window.Controls
         private System.Windows.Forms.Label label;
         private LineBar lineBar;
         private IComponent component;
+        private bool isShowDownLine = true;
         private ComponentOperationHandle onComponentOperation;
 
         /// <summary>
