@@ -118,6 +118,7 @@ namespace Wit.Window.Controls
                                 treeView.SelectedNode = PrevNode as BaseTreeNode;
                             else if (Parent != null)
                                 treeView.SelectedNode = Parent as BaseTreeNode;
+                            component.Operation -= new ComponentOperationHandle(this.OnComponentOperation);
                             Remove();
                             break;
 
@@ -147,6 +148,7 @@ namespace Wit.Window.Controls
                                         treeView.SelectedNode = second.PrevNode as BaseTreeNode;
                                     else
                                         treeView.SelectedNode = this;
+                                    second.component.Operation -= new ComponentOperationHandle(second.OnComponentOperation);
                                     Nodes.Remove(second);
                                 }
                             }
@@ -154,6 +156,8 @@ namespace Wit.Window.Controls
 
                         case ComponentOperation.ClearedChildren:
                             treeView.SelectedNode = this;
+                            foreach (BaseTreeNode node1 in Nodes)
+                                if (node1.component != null) node1.component.Operation -= new ComponentOperationHandle(node1.OnComponentOperation);
                             Nodes.Clear();
                             break;
 

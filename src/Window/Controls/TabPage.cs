@@ -75,6 +75,7 @@ namespace Wit.Window.Controls
         {
             if (args.ComponentOperation == ComponentOperation.Deleted)
             {
+                component.Operation -= new ComponentOperationHandle(this.OnComponentOperation);
                 ((TabControl)Parent).TabPages.Remove(this );
             }
 			else
