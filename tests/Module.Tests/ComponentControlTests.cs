@@ -149,6 +149,9 @@ namespace Wit.Tests
                 Assert.Empty(root.Nodes);
 
                 parent.Fire(ComponentOperation.InsertedChild, a);
+                root.Nodes.Insert(0, new BaseTreeNode("组", "")); // 没有组件的子节点
+                parent.Fire(ComponentOperation.RemovedChild, a);
+                Assert.Equal("组", Texts(root.Nodes).Single());
                 parent.Fire(ComponentOperation.ClearedChildren);
                 Assert.Same(root, tree.SelectedNode);
                 Assert.Empty(root.Nodes);
@@ -190,6 +193,7 @@ namespace Wit.Tests
                 tree.Nodes.Add(root);
                 root.Nodes.Add(new BaseTreeNode(a));
                 root.Nodes.Add(new BaseTreeNode(b));
+                root.Nodes.Add(new BaseTreeNode(new TestCoderItem("码", "9")));
 
                 // 点属性，返回以模态打开的属性窗口（随即关闭）
                 Func<TestPartForm> property = () =>
@@ -213,6 +217,10 @@ namespace Wit.Tests
                     tree.SelectedNode = root;
                     form.okButton.PerformClick();
                     Assert.Equal(DialogResult.None, form.DialogResult);
+                    tree.SelectedNode = (BaseTreeNode)root.Nodes[2]; // 别的类型
+                    form.okButton.PerformClick();
+                    Assert.Equal(DialogResult.None, form.DialogResult);
+                    tree.SelectedNode = root;
                     Assert.Null(property());
                     tree.SelectedNode = (BaseTreeNode)root.Nodes[1];
                     Assert.Same(b, form.SelectedComponent);
@@ -223,7 +231,7 @@ namespace Wit.Tests
                     mul.Checked = true;
                     Assert.True(tree.CheckBoxes);
                     Assert.Null(form.SelectedComponent);
-                    root.Nodes[0].Checked = root.Nodes[1].Checked = true;
+                    root.Checked = root.Nodes[0].Checked = root.Nodes[1].Checked = true; // 先勾的根没有组件
                     Assert.Equal(new[] { a, b }, form.SelectedComponents);
                     form.okButton.PerformClick();
                 });
@@ -266,10 +274,12 @@ namespace Wit.Tests
             foreach (bool ok in new[] { true, false })
             {
                 var alone = new TestPartForm { Component = part };
+                bool loaded = false;
+                alone.Load += delegate { loaded = true; };
                 ((ComponentForm)alone).Show();
                 if (ok) alone.OnOk();
                 else alone.OnCancel();
-                Assert.True(alone.IsDisposed);
+                Assert.True(alone.IsDisposed && loaded);
             }
             Assert.Equal(2, ((TestManager<TestPart>)cs.GetManager("TestPart")).Updates);
         }
@@ -361,6 +371,10 @@ namespace Wit.Tests
                     int firstInk = Enumerable.Range(0, 200).First(x => Enumerable.Range(0, 20).Any(y => bitmap.GetPixel(x, y).GetBrightness() < 0.5f));
                     Assert.InRange(firstInk, 16, 40);
                 }
+                // 有焦点而未选中的项文字仍用前景色
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    list.Draw(new DrawItemEventArgs(g, list.Font, new Rectangle(0, 0, 200, 20), 0, DrawItemState.Focus, Color.Black, Color.White));
+                Assert.True(Ui.HasInk(bitmap, new Rectangle(17, 2, 100, 16)));
             }
         }
 
