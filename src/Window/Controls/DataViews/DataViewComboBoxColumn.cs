@@ -127,6 +127,7 @@ namespace Wit.Window.Controls.DataViews
 				// Centres the box vertically: a 30-pixel cell with a 21-pixel box moves down
 				// (30-21)/2 = 4 pixels.
 				Bounds.Offset(0, (Bounds.Height - this.ComboBox.Height)/2);
+				this.ComboBox.Enabled = true;
 			} 
 			else 
 			{
