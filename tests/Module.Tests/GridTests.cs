@@ -66,6 +66,15 @@ namespace Wit.Tests
             Assert.Equal("甲", names());
             grid.RemoveCurrentRow();
             Assert.Empty(grid.Table.Rows);
+
+            // 换上另一张有名字的表：格子显示新表的行，列样式照旧
+            DataTable other = grid.Table.Clone();
+            other.TableName = "T";
+            grid.Table = other;
+            grid.AddDataRow(new object[] { "丁", 50 });
+            grid.CurrentCell = new DataGridCell(0, 1);
+            Assert.Equal("丁", grid.SelectedRow["Name"]);
+            Assert.Equal("年龄", grid.GetColumn("Age").HeaderText);
         }
 
         [Fact]

@@ -229,10 +229,12 @@ namespace Wit.Window.Controls.DataViews
 			get {
 				return defaultTable;
 			}
-			// Setting this does not rebind DataSource, which still points at the table created in
-			// the constructor.
+			// The table style takes the new table's name so the grid keeps its column styles for it.
 			set {
 				defaultTable = value;
+				defaultTable.DefaultView.AllowNew = false;
+				gridStyle.MappingName = value.TableName;
+				this.DataSource = value;
 			}
 		}
 
