@@ -110,6 +110,7 @@ namespace Wit.Tests
             DataViewControl grid = Show(new DataViewControl { Size = size });
             DataViewColumn text = grid.AddColumn("Text", "文本", 0.3, DataViewColumnType.TextBox, false);
             DataViewButtonColumn button = (DataViewButtonColumn)grid.AddColumn("Pick", "选择", 0.3, DataViewColumnType.Button, false);
+            DataViewTextBoxButtonColumn find = (DataViewTextBoxButtonColumn)grid.AddColumn("Find", "查找", 0.3, DataViewColumnType.TextBoxButton, false);
             grid.AddDataRow(new object[] { "a" });
             grid.AddDataRow(new object[] { "b" });
 
@@ -130,6 +131,14 @@ namespace Wit.Tests
             Assert.Equal(new[] { "change 0 x", "edit 1", "click 1" }, seen.Distinct());
             Assert.Equal(Color.Lime.ToArgb(), CellStart(grid, grid.GetCellBounds(1, 0)));
             Assert.NotEqual(Color.Lime.ToArgb(), CellStart(grid, grid.GetCellBounds(0, 0)));
+
+            // 文本按钮列的"…"在格子右端，离开格子即隐藏
+            grid.CurrentCell = new DataGridCell(1, 2);
+            Rectangle cell = grid.GetCellBounds(1, 2);
+            Assert.Same(grid, find.Button.Parent);
+            Assert.Equal(new Rectangle(cell.Right - 20, cell.Top, 20, cell.Height), find.Button.Bounds);
+            grid.CurrentCell = new DataGridCell(0, 0);
+            Assert.False(find.Button.Visible);
 
             grid.ReadOnly = true;
             text.SetContent(0, "y");

@@ -38,20 +38,29 @@ namespace Wit.Window.Controls.DataViews
         //重写编辑方法，在单元格右侧显示按钮
         protected override void Edit(CurrencyManager Source, int Rownum, Rectangle Bounds, bool ReadOnly, string InstantText, bool CellIsVisible)
         {
+            // Like the text box, the button is not shown for a read-only column or grid.
+            if (DataGridTableStyle.DataGrid.ReadOnly || this.ReadOnly)
+                return;
             base.Edit(Source, Rownum, Bounds, ReadOnly, InstantText, CellIsVisible);
             // Stored so the click reports the row that was last edited.
             curRow = Rownum;
+            button.Parent = DataGridTableStyle.DataGrid;
             button.Enabled = CellIsVisible;
             button.Visible = true;
             button.Height = Bounds.Height;
             button.Top = Bounds.Top;
-            // Example: bounds left 100 and width 120 with a control width of 100 place the
-            // button's left edge at 120.
-            button.Left = Bounds.Left + (Bounds.Width - this.Control.Width);
+            // Example: bounds left 100 and width 120 place the 20-pixel button's left edge at 200,
+            // over the right end of the text box.
+            button.Left = Bounds.Right - button.Width;
             button.BringToFront();
             // Visible was just set to true, so the cell is always repainted.
             if (button.Visible)
                 DataGridTableStyle.DataGrid.Invalidate(Bounds);
+        }
+        protected override void HideControl()
+        {
+            base.HideControl();
+            button.Visible = false;
         }
         private void FireButtonClick(object sender, System.EventArgs e)
         {
