@@ -111,6 +111,7 @@ namespace Wit.Tests
             DataViewColumn text = grid.AddColumn("Text", "文本", 0.3, DataViewColumnType.TextBox, false);
             DataViewButtonColumn button = (DataViewButtonColumn)grid.AddColumn("Pick", "选择", 0.3, DataViewColumnType.Button, false);
             DataViewTextBoxButtonColumn find = (DataViewTextBoxButtonColumn)grid.AddColumn("Find", "查找", 0.3, DataViewColumnType.TextBoxButton, false);
+            grid.AddColumn("Day", "日期", 0.05, DataViewColumnType.DateTime, typeof(DateTime), false);
             grid.AddDataRow(new object[] { "a" });
             grid.AddDataRow(new object[] { "b" });
 
@@ -139,6 +140,13 @@ namespace Wit.Tests
             Assert.Equal(new Rectangle(cell.Right - 20, cell.Top, 20, cell.Height), find.Button.Bounds);
             grid.CurrentCell = new DataGridCell(0, 0);
             Assert.False(find.Button.Visible);
+
+            // 空日期和日期控件放不下的日期，进出格子不改
+            grid.Table.Rows[1]["Day"] = DateTime.MinValue;
+            grid.CurrentCell = new DataGridCell(0, 3);
+            grid.CurrentCell = new DataGridCell(1, 3);
+            grid.CurrentCell = new DataGridCell(1, 0);
+            Assert.Equal(new object[] { DBNull.Value, DateTime.MinValue }, grid.Table.Rows.Cast<DataRow>().Select(r => r["Day"]));
 
             grid.ReadOnly = true;
             text.SetContent(0, "y");

@@ -68,7 +68,8 @@ namespace Wit.Window.Controls.DataViews
             {
                 try
                 {
-                    if (!DataGridTableStyle.DataGrid.ReadOnly)
+                    // 只写用户改过的日期：空值格显示的当前时间、放不下的日期留下的旧值都不写回
+                    if (!DataGridTableStyle.DataGrid.ReadOnly && DateTimePicker.Value != oldVal)
                     {
                         SetColumnValueAtRow(DataSource, RowNum, DateTimePicker.Value);
                     }
