@@ -175,6 +175,14 @@ namespace Wit.Tests
             dg.EndEdit();
             Assert.Equal(new DateTime(2001, 2, 3), dg[6, 1].Value);
             Assert.Equal("2001年2月3日", dg[6, 1].FormattedValue);
+            // 日期控件放不下的日期和空日期，进出格子不改
+            dg[6, 0].Value = DateTime.MinValue;
+            dg.CurrentCell = dg[6, 0];
+            dg.BeginEdit(true);
+            dg.CurrentCell = dg[6, 2];
+            dg.BeginEdit(true);
+            dg.EndEdit();
+            Assert.Equal(new object[] { DateTime.MinValue, null }, new[] { dg[6, 0].Value, dg[6, 2].Value });
 
             ((MaskedTextBoxColumn)view.GetColumn("MaskedTextBox")).Mask = "000-000";
             dg.CurrentCell = dg[11, 2];

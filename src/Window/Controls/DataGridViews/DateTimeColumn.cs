@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Wit.Window.Controls.DataGridViews
@@ -16,7 +17,7 @@ namespace Wit.Window.Controls.DataGridViews
     }
 
     /// <summary>
-    /// 时间单元格，空值时从当前时间开始编辑
+    /// 时间单元格，空值时从当前时间开始编辑；日期控件没改动时保留原值（空值、控件放不下的日期）
     /// </summary>
     public class DateTimeCell : TextCell
     {
@@ -28,7 +29,23 @@ namespace Wit.Window.Controls.DataGridViews
             if (value == null || value == DBNull.Value)
                 picker.Value = DateTime.Now;
             else
-                picker.Value = Convert.ToDateTime(value);
+                try
+                {
+                    picker.Value = Convert.ToDateTime(value);
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                }
+            picker.EditingControlValueChanged = false;
+        }
+
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+            TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            DateTimeEditingControl picker = DataGridView.EditingControl as DateTimeEditingControl;
+            if (picker != null && !picker.EditingControlValueChanged)
+                return Value;
+            return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
         }
 
         public override Type EditType
@@ -68,6 +85,8 @@ namespace Wit.Window.Controls.DataGridViews
                 DateTime date;
                 if (DateTime.TryParse(value as string, out date))
                     Value = date;
+                // Mono开始编辑时把控件自己的文本交回来（去掉了毫秒），这不算用户改动
+                valueChanged = false;
             }
         }
 
