@@ -219,6 +219,14 @@ namespace Wit.Tests
             view.TotalPage = 4;
             Assert.Equal("1/4", Ui.Page(view.PagePanel));
             Assert.Equal(new[] { 4, 3, 1 }, pages);
+            // 宿主窗口还没显示时也记下页码
+            GridView early = new GridView();
+            using (new Form { Controls = { early } })
+            {
+                early.TotalPage = 4;
+                early.CurrentPage = 2;
+                Assert.Equal(2, early.CurrentPage);
+            }
 
             DataGridView dg = view.DataGrid;
             foreach (string name in new[] { "A", "B", "C" })

@@ -32,6 +32,7 @@ namespace Wit.Window.Controls.DataGridViews
 		private int totalPage = 1;
 		private int prePageCount = 0;
 		private bool showRowIndex = false;
+		private bool showPageHead = true;
 		private int headCount = 1;
 		#endregion
 
@@ -413,10 +414,11 @@ namespace Wit.Window.Controls.DataGridViews
 					this.lastButton.LinkClicked += pageClickEvent;
 				}
 
-				return this.PagePanel.Visible;
+				return showPageHead;
 			}
 			set
 			{
+				showPageHead = value;
 				PagePanel.Visible = value;
 			}
 		}
