@@ -245,6 +245,11 @@ namespace Wit.Tests
                 Assert.Equal(dg.GridColor.ToArgb(), shot.GetPixel(b.Left - 1, b.Bottom - 3).ToArgb());
                 Assert.True(Ui.HasInk(shot, new Rectangle(r.X, r.Y, dg.RowHeadersWidth, r.Height)));
             }
+            // 隐去A列，"合计"写在B列上一行的中间
+            dg.Columns[0].Visible = false;
+            b = dg.GetCellDisplayRectangle(1, -1, false);
+            using (Bitmap shot = Ui.Shot(dg))
+                Assert.True(Ui.HasInk(shot, new Rectangle(b.X + 20, b.Y + 2, b.Width - 40, b.Height / 2 - 6)));
         }
     }
 }

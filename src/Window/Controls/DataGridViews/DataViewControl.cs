@@ -599,17 +599,16 @@ namespace Wit.Window.Controls.DataGridViews
 			else if (!IsLeftHeaderCell(row, col)) return InnerHeaderCellGetRect(orow, ocol, row, col - 1);
 			else
 			{
-				int x = DataGrid.RowHeadersVisible ? DataGrid.RowHeadersWidth : 0;
+				//右端对齐正在绘制的列ocol，横向滚动已计入；隐藏的列不占宽度
+				int x = DataGrid.GetCellDisplayRectangle(ocol, -1, false).Right;
 				int j = 0;
-
-				for (; j < col; j++) x += DataGrid.Columns[j].Width;
 
 				int coll = 0;
 				j = col;
-				for (; j <= ocol; j++) coll += DataGrid.Columns[j].Width;
+				for (; j <= ocol; j++) if (DataGrid.Columns[j].Visible) coll += DataGrid.Columns[j].Width;
 
 				int rowHeight = DataGrid.ColumnHeadersHeight / this.headCount;
-				Rectangle re = new Rectangle(x, rowHeight * row, coll, rowHeight * (orow - row + 1));
+				Rectangle re = new Rectangle(x - coll, rowHeight * row, coll, rowHeight * (orow - row + 1));
 				return re;
 			}
 		}
