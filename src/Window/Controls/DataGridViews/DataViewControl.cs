@@ -528,6 +528,8 @@ namespace Wit.Window.Controls.DataGridViews
 		{
 			this.innerHeads = values;
 			headCount = innerHeads.GetLength(0);
+			//自动高度会按单行文字重算（.NET自动时不理会设置的高度），多表头改为固定高度
+			DataGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
 			DataGrid.ColumnHeadersHeight = headCount * headerHeight;
 			this.DataGrid.CellPainting += new DataGridViewCellPaintingEventHandler(DataGrid_CellPainting);
 		}
