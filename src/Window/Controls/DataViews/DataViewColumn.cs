@@ -111,7 +111,7 @@ namespace Wit.Window.Controls.DataViews
             {
                 object contentValue = GetColumnValueAtRow(source, rowNum);
                 if (contentValue != DBNull.Value)
-                    contentText = string.Format(contentformat, contentValue.ToString());
+                    contentText = string.Format(contentformat, contentValue);
             }
             catch { }
             return contentText;
