@@ -301,9 +301,9 @@ namespace Wit.Window.Controls.DataViews
             set { this.isShowImage = value; }
         }
         /// <summary>
-        /// Draws the image vertically centred, then shifts the text right by the image's width. For
-        /// example, with a 16px image in a 20px-high cell, the image sits at y+2. The image is
-        /// disposed after every paint.
+        /// Draws the image vertically centred, then shifts the text right by the image's width and
+        /// narrows it as much. For example, with a 16px image in a 20px-high cell, the image sits at
+        /// y+2. The image is disposed after every paint.
         /// </summary>
         protected override void Paint(Graphics g, Rectangle bounds,
             CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)
@@ -328,6 +328,7 @@ namespace Wit.Window.Controls.DataViews
                     {
                         g.DrawImage(image, bounds.X, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
                         bounds.Offset(image.Width, 0);
+                        bounds.Width -= image.Width;
                     }
                     g.DrawString(this.GetContentText(source, rowNum), e.TextFont, e.ForeBrush, bounds, this.ContentAlignment);
                 }
@@ -343,6 +344,7 @@ namespace Wit.Window.Controls.DataViews
                 {
                     g.DrawImage(image, bounds.X, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
                     bounds.Offset(image.Width, 0);
+                    bounds.Width -= image.Width;
                 }
                 g.DrawString(this.GetContentText(source, rowNum), DataGridTableStyle.DataGrid.Font, foreBrush, bounds, this.ContentAlignment);
             }

@@ -728,6 +728,7 @@ namespace Wit.Window.Controls.DataViews
 					if(image != null) {
 						g.DrawImage(image, bounds.X, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
 						bounds.Offset(image.Width, 0);
+						bounds.Width -= image.Width;
 					}
 					g.DrawString(GetContentText(source, rowNum), se.TextFont, se.ForeBrush, bounds, ContentAlignment);
 				}
@@ -741,6 +742,7 @@ namespace Wit.Window.Controls.DataViews
 				if(image != null) {
 					g.DrawImage(image, bounds.X, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
 					bounds.Offset(image.Width, 0);
+					bounds.Width -= image.Width;
 				}
 				g.DrawString(GetContentText(source, rowNum), DataGridTableStyle.DataGrid.Font, foreBrush, bounds, ContentAlignment);
 			}
