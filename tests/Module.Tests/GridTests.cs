@@ -111,7 +111,8 @@ namespace Wit.Tests
             DataViewColumn text = grid.AddColumn("Text", "文本", 0.3, DataViewColumnType.TextBox, false);
             DataViewButtonColumn button = (DataViewButtonColumn)grid.AddColumn("Pick", "选择", 0.3, DataViewColumnType.Button, false);
             DataViewTextBoxButtonColumn find = (DataViewTextBoxButtonColumn)grid.AddColumn("Find", "查找", 0.3, DataViewColumnType.TextBoxButton, false);
-            grid.AddColumn("Day", "日期", 0.05, DataViewColumnType.DateTime, typeof(DateTime), false);
+            // 四列正好占满可用宽度
+            grid.AddColumn("Day", "日期", 0.1, DataViewColumnType.DateTime, typeof(DateTime), false);
             grid.AddDataRow(new object[] { "a" });
             grid.AddDataRow(new object[] { "b" });
 

@@ -576,10 +576,11 @@ namespace Wit.Window.Controls.DataViews
 					if(column.initWidth < 1D) column.Width = (int)(columnWidth * column.initWidth);
 					else column.Width = (int)(column.initWidth);
 					allWidth += column.Width;
-					// Any leftover width but one pixel goes to the last column so the columns fill the
-					// grid (Mono's DataGrid fails scrolling to a last column that ends on the very edge);
-					// columns wider in total are not shrunk.
-					if(i == columns - 1 && allWidth < columnWidth)
+					// The last column takes any leftover width but one pixel, or gives up one pixel when the
+					// columns fill the grid exactly, so the columns end one pixel short of the edge (Mono's
+					// DataGrid fails scrolling to a last column that ends on the very edge); columns wider
+					// in total are not shrunk.
+					if(i == columns - 1 && allWidth <= columnWidth)
 						column.Width += (columnWidth - allWidth - 1);
 				}
 			}
