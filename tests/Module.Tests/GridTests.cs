@@ -66,6 +66,15 @@ namespace Wit.Tests
             Assert.Equal("甲", names());
             grid.RemoveCurrentRow();
             Assert.Empty(grid.Table.Rows);
+
+            // 换上另一张有名字的表：格子显示新表的行，列样式照旧
+            DataTable other = grid.Table.Clone();
+            other.TableName = "T";
+            grid.Table = other;
+            grid.AddDataRow(new object[] { "丁", 50 });
+            grid.CurrentCell = new DataGridCell(0, 1);
+            Assert.Equal("丁", grid.SelectedRow["Name"]);
+            Assert.Equal("年龄", grid.GetColumn("Age").HeaderText);
         }
 
         [Fact]
@@ -101,6 +110,9 @@ namespace Wit.Tests
             DataViewControl grid = Show(new DataViewControl { Size = size });
             DataViewColumn text = grid.AddColumn("Text", "文本", 0.3, DataViewColumnType.TextBox, false);
             DataViewButtonColumn button = (DataViewButtonColumn)grid.AddColumn("Pick", "选择", 0.3, DataViewColumnType.Button, false);
+            DataViewTextBoxButtonColumn find = (DataViewTextBoxButtonColumn)grid.AddColumn("Find", "查找", 0.3, DataViewColumnType.TextBoxButton, false);
+            // 四列正好占满可用宽度
+            grid.AddColumn("Day", "日期", 0.1, DataViewColumnType.DateTime, typeof(DateTime), false);
             grid.AddDataRow(new object[] { "a" });
             grid.AddDataRow(new object[] { "b" });
 
@@ -121,6 +133,21 @@ namespace Wit.Tests
             Assert.Equal(new[] { "change 0 x", "edit 1", "click 1" }, seen.Distinct());
             Assert.Equal(Color.Lime.ToArgb(), CellStart(grid, grid.GetCellBounds(1, 0)));
             Assert.NotEqual(Color.Lime.ToArgb(), CellStart(grid, grid.GetCellBounds(0, 0)));
+
+            // 文本按钮列的"…"在格子右端，离开格子即隐藏
+            grid.CurrentCell = new DataGridCell(1, 2);
+            Rectangle cell = grid.GetCellBounds(1, 2);
+            Assert.Same(grid, find.Button.Parent);
+            Assert.Equal(new Rectangle(cell.Right - 20, cell.Top, 20, cell.Height), find.Button.Bounds);
+            grid.CurrentCell = new DataGridCell(0, 0);
+            Assert.False(find.Button.Visible);
+
+            // 空日期和日期控件放不下的日期，进出格子不改
+            grid.Table.Rows[1]["Day"] = DateTime.MinValue;
+            grid.CurrentCell = new DataGridCell(0, 3);
+            grid.CurrentCell = new DataGridCell(1, 3);
+            grid.CurrentCell = new DataGridCell(1, 0);
+            Assert.Equal(new object[] { DBNull.Value, DateTime.MinValue }, grid.Table.Rows.Cast<DataRow>().Select(r => r["Day"]));
 
             grid.ReadOnly = true;
             text.SetContent(0, "y");
@@ -149,6 +176,14 @@ namespace Wit.Tests
             dg.EndEdit();
             Assert.Equal(new DateTime(2001, 2, 3), dg[6, 1].Value);
             Assert.Equal("2001年2月3日", dg[6, 1].FormattedValue);
+            // 日期控件放不下的日期和空日期，进出格子不改
+            dg[6, 0].Value = DateTime.MinValue;
+            dg.CurrentCell = dg[6, 0];
+            dg.BeginEdit(true);
+            dg.CurrentCell = dg[6, 2];
+            dg.BeginEdit(true);
+            dg.EndEdit();
+            Assert.Equal(new object[] { DateTime.MinValue, null }, new[] { dg[6, 0].Value, dg[6, 2].Value });
 
             ((MaskedTextBoxColumn)view.GetColumn("MaskedTextBox")).Mask = "000-000";
             dg.CurrentCell = dg[11, 2];
@@ -185,6 +220,14 @@ namespace Wit.Tests
             view.TotalPage = 4;
             Assert.Equal("1/4", Ui.Page(view.PagePanel));
             Assert.Equal(new[] { 4, 3, 1 }, pages);
+            // 宿主窗口还没显示时也记下页码
+            GridView early = new GridView();
+            using (new Form { Controls = { early } })
+            {
+                early.TotalPage = 4;
+                early.CurrentPage = 2;
+                Assert.Equal(2, early.CurrentPage);
+            }
 
             DataGridView dg = view.DataGrid;
             foreach (string name in new[] { "A", "B", "C" })
@@ -203,6 +246,11 @@ namespace Wit.Tests
                 Assert.Equal(dg.GridColor.ToArgb(), shot.GetPixel(b.Left - 1, b.Bottom - 3).ToArgb());
                 Assert.True(Ui.HasInk(shot, new Rectangle(r.X, r.Y, dg.RowHeadersWidth, r.Height)));
             }
+            // 隐去A列，"合计"写在B列上一行的中间
+            dg.Columns[0].Visible = false;
+            b = dg.GetCellDisplayRectangle(1, -1, false);
+            using (Bitmap shot = Ui.Shot(dg))
+                Assert.True(Ui.HasInk(shot, new Rectangle(b.X + 20, b.Y + 2, b.Width - 40, b.Height / 2 - 6)));
         }
     }
 }

@@ -32,6 +32,7 @@ namespace Wit.Window.Controls.DataGridViews
 		private int totalPage = 1;
 		private int prePageCount = 0;
 		private bool showRowIndex = false;
+		private bool showPageHead = true;
 		private int headCount = 1;
 		#endregion
 
@@ -413,10 +414,11 @@ namespace Wit.Window.Controls.DataGridViews
 					this.lastButton.LinkClicked += pageClickEvent;
 				}
 
-				return this.PagePanel.Visible;
+				return showPageHead;
 			}
 			set
 			{
+				showPageHead = value;
 				PagePanel.Visible = value;
 			}
 		}
@@ -526,6 +528,8 @@ namespace Wit.Window.Controls.DataGridViews
 		{
 			this.innerHeads = values;
 			headCount = innerHeads.GetLength(0);
+			//自动高度会按单行文字重算（.NET自动时不理会设置的高度），多表头改为固定高度
+			DataGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
 			DataGrid.ColumnHeadersHeight = headCount * headerHeight;
 			this.DataGrid.CellPainting += new DataGridViewCellPaintingEventHandler(DataGrid_CellPainting);
 		}
@@ -597,17 +601,16 @@ namespace Wit.Window.Controls.DataGridViews
 			else if (!IsLeftHeaderCell(row, col)) return InnerHeaderCellGetRect(orow, ocol, row, col - 1);
 			else
 			{
-				int x = DataGrid.RowHeadersVisible ? DataGrid.RowHeadersWidth : 0;
+				//右端对齐正在绘制的列ocol，横向滚动已计入；隐藏的列不占宽度
+				int x = DataGrid.GetCellDisplayRectangle(ocol, -1, false).Right;
 				int j = 0;
-
-				for (; j < col; j++) x += DataGrid.Columns[j].Width;
 
 				int coll = 0;
 				j = col;
-				for (; j <= ocol; j++) coll += DataGrid.Columns[j].Width;
+				for (; j <= ocol; j++) if (DataGrid.Columns[j].Visible) coll += DataGrid.Columns[j].Width;
 
 				int rowHeight = DataGrid.ColumnHeadersHeight / this.headCount;
-				Rectangle re = new Rectangle(x, rowHeight * row, coll, rowHeight * (orow - row + 1));
+				Rectangle re = new Rectangle(x - coll, rowHeight * row, coll, rowHeight * (orow - row + 1));
 				return re;
 			}
 		}

@@ -229,10 +229,12 @@ namespace Wit.Window.Controls.DataViews
 			get {
 				return defaultTable;
 			}
-			// Setting this does not rebind DataSource, which still points at the table created in
-			// the constructor.
+			// The table style takes the new table's name so the grid keeps its column styles for it.
 			set {
 				defaultTable = value;
+				defaultTable.DefaultView.AllowNew = false;
+				gridStyle.MappingName = value.TableName;
+				this.DataSource = value;
 			}
 		}
 
@@ -574,10 +576,11 @@ namespace Wit.Window.Controls.DataViews
 					if(column.initWidth < 1D) column.Width = (int)(columnWidth * column.initWidth);
 					else column.Width = (int)(column.initWidth);
 					allWidth += column.Width;
-					// Any leftover width but one pixel goes to the last column so the columns fill the
-					// grid (Mono's DataGrid fails scrolling to a last column that ends on the very edge);
-					// columns wider in total are not shrunk.
-					if(i == columns - 1 && allWidth < columnWidth)
+					// The last column takes any leftover width but one pixel, or gives up one pixel when the
+					// columns fill the grid exactly, so the columns end one pixel short of the edge (Mono's
+					// DataGrid fails scrolling to a last column that ends on the very edge); columns wider
+					// in total are not shrunk.
+					if(i == columns - 1 && allWidth <= columnWidth)
 						column.Width += (columnWidth - allWidth - 1);
 				}
 			}
@@ -726,6 +729,7 @@ namespace Wit.Window.Controls.DataViews
 					if(image != null) {
 						g.DrawImage(image, bounds.X, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
 						bounds.Offset(image.Width, 0);
+						bounds.Width -= image.Width;
 					}
 					g.DrawString(GetContentText(source, rowNum), se.TextFont, se.ForeBrush, bounds, ContentAlignment);
 				}
@@ -739,6 +743,7 @@ namespace Wit.Window.Controls.DataViews
 				if(image != null) {
 					g.DrawImage(image, bounds.X, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
 					bounds.Offset(image.Width, 0);
+					bounds.Width -= image.Width;
 				}
 				g.DrawString(GetContentText(source, rowNum), DataGridTableStyle.DataGrid.Font, foreBrush, bounds, ContentAlignment);
 			}
