@@ -294,6 +294,16 @@ namespace Wit.Tests
             string shown = "MessageBoxForm:提示:" + props["SystemTitle"] + "版本 " + typeof(Desktop).Assembly.GetName().Version;
             Assert.Equal(new[] { shown }, Drive(about.PerformClick, Close));
             Assert.Equal(new[] { shown }, Drive(window.MainToolBar.Items[0].PerformClick, Close));
+
+            // 用户关闭主窗口只是隐藏，程序退出（Application.Exit）时不拦
+            using (MainWindow other = new MainWindow())
+            {
+                other.Show();
+                other.Close();
+                Assert.True(!other.Visible && !other.IsDisposed);
+                MethodInfo fire = typeof(Form).GetMethod("FireClosingEvents", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.False((bool)fire.Invoke(other, new object[] { CloseReason.ApplicationExitCall, false }));
+            }
         }
 
         [Fact]

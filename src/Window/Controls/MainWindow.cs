@@ -134,7 +134,7 @@ namespace Wit.Window.Controls
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "主窗口";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.MainWindow_Closing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainWindow_Closing);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -142,11 +142,13 @@ namespace Wit.Window.Controls
 		
 		#endregion
 		/// <summary>
-		/// Closing the window is cancelled, and the window is minimized and hidden instead. The
-		/// form stays alive.
+		/// A user's close is cancelled, and the window is minimized and hidden instead; the form
+		/// stays alive. Other reasons (application exit, shutdown) close it.
 		/// </summary>
-		private void MainWindow_Closing(object sender, CancelEventArgs e)
+		private void MainWindow_Closing(object sender, FormClosingEventArgs e)
 		{
+			if (e.CloseReason != CloseReason.UserClosing)
+				return;
 			WindowState = FormWindowState.Minimized;
 			this.Visible = false;
 			e.Cancel=true;

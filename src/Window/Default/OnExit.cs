@@ -7,9 +7,9 @@ namespace Wit.Window.Default
     {
         public override void Run()
         {
-            // 主窗口的Closing总是取消关闭，所以用ExitThread结束消息循环
+            // 主窗口只拦用户的关闭，程序退出时照常关闭
             if (Desktop.Instance.Exit())
-                Application.ExitThread();
+                Application.Exit();
         }
     }
 }
