@@ -309,7 +309,8 @@ namespace Wit.Window
             try
             {
                 CloseAllModule();
-                return true;
+                // 视图拒绝关闭的模块留在列表中，这时不能退出
+                return moduleList.TrueForAll(m => m == defaultModule);
             }
             catch
             {

@@ -31,7 +31,9 @@ namespace Wit.Tests
     public class ShowView : BaseView
     {
         public IComponent Shown;
+        public bool Refuse;
         public override void ShowComponent(IComponent component) { Shown = component; }
+        public override bool CloseView() { return !Refuse; }
     }
 
     public class DesktopTests : IDisposable
@@ -274,6 +276,10 @@ namespace Wit.Tests
                 Raise(ModuleButton("Sample", typeof(OutlookBar_IconButton)), "OnDragDrop", new DragEventArgs(new DataObject(user), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
                 Assert.Same(sample, desktop.ActiveModule);
                 Assert.Same(user, view.Shown);
+                // 视图拒绝关闭时退出不成功
+                view.Refuse = true;
+                Assert.False(desktop.Exit());
+                view.Refuse = false;
                 desktop.CloseModule(sample);
             }
             finally
