@@ -273,7 +273,11 @@ namespace Wit.Tests
             try
             {
                 IUser user = users.GetFormName("norole");
-                Raise(ModuleButton("Sample", typeof(OutlookBar_IconButton)), "OnDragDrop", new DragEventArgs(new DataObject(user), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+                DragEventArgs drop = new DragEventArgs(new DataObject(user), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move);
+                // 落在导航条本身上的拖放没有模块，不处理
+                Raise(desktop.MainWindow.OutlookBar, "OnDragDrop", drop);
+                Assert.Same(desktop.DefaultModule, desktop.ActiveModule);
+                Raise(ModuleButton("Sample", typeof(OutlookBar_IconButton)), "OnDragDrop", drop);
                 Assert.Same(sample, desktop.ActiveModule);
                 Assert.Same(user, view.Shown);
                 // 视图拒绝关闭时退出不成功

@@ -50,13 +50,13 @@ namespace Wit.Window.Controls {
                     iconPanl.IconButton.DragOver += doHander;
                     iconPanl.LabelButton.DragOver += doHander;
                 }
-                this.DragDrop += ddHander;
                 iconPanl.DragDrop += ddHander;
-                this.DragEnter += deHander;
                 iconPanl.DragEnter += deHander;
-                this.DragOver += doHander;
                 iconPanl.DragOver += doHander;
             }
+            this.DragDrop += ddHander;
+            this.DragEnter += deHander;
+            this.DragOver += doHander;
             // Shows the first group's band.
             SelectBand(0);
         }
@@ -92,8 +92,10 @@ namespace Wit.Window.Controls {
             IComponent component = formats.Length > 0 ? e.Data.GetData(formats[0]) as IComponent : null;
             if (component != null) {
                 Control control = (Control)sender;
-                // The sender's Tag must hold a Module, otherwise InvalidCastException.
-                Module module = (Module)control.Tag;
+                // A drop on the bar or on a band's panel carries no Module in its Tag and is ignored.
+                Module module = control.Tag as Module;
+                if (module == null)
+                    return;
                 Desktop.Instance.OpenModule(module);
                 // The module is opened before its view is asked to show the dropped component.
                 module.View.ShowComponent(component);
