@@ -186,6 +186,14 @@ namespace Wit.Tests
             Assert.All(items, c => Assert.Equal((icons.ClientRectangle.Width - c.Width) / 2, c.Left));
             Ui.Raise(icons.LabelButton, "OnClick", EventArgs.Empty);
             Assert.Equal("b", clicked);
+
+            // 先定尺寸再加组：选中组只占其余组按钮剩下的高度
+            OutlookBar sized = Show(new OutlookBar());
+            sized.Initialize();
+            sized.Size = new Size(100, 300);
+            for (int i = 0; i < 3; i++)
+                sized.AddBand("组", new IconPanel());
+            Assert.Equal("0+250 250+25 275+25", string.Join(" ", sized.Controls.Cast<Control>().Select(b => b.Top + "+" + b.Height)));
         }
 
         [Fact]

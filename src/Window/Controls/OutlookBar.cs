@@ -59,7 +59,8 @@ namespace Wit.Window.Controls
             int index = Controls.Count;
             BandPanel bandpanel = new BandPanel(this , index , caption , iconpanel);
             Controls.Add(bandpanel);
-            ReLayout();
+            // 选中条的高度随条数变化
+            SizeChangedEvent(this, EventArgs.Empty);
         }
 
         /// <summary>
