@@ -304,6 +304,7 @@ namespace Wit.Tests
             string shown = "MessageBoxForm:提示:" + props["SystemTitle"] + "版本 " + typeof(Desktop).Assembly.GetName().Version;
             Assert.Equal(new[] { shown }, Drive(about.PerformClick, Close));
             Assert.Equal(new[] { shown }, Drive(window.MainToolBar.Items[0].PerformClick, Close));
+            Assert.Equal(new[] { "文件(&F)", "帮助(&H)" }, new Window.Default.DefaultMenuBar().CreateMenu().Select(i => i.Text));
 
             // 用户关闭主窗口只是隐藏，程序退出（Application.Exit）时不拦
             using (MainWindow other = new MainWindow())

@@ -9,7 +9,7 @@ namespace Wit.Window.Default
 {
     public class DefaultMenuBar : BaseMainMenu
     {
-        private ResourceService resource= null;
+        private ResourceService resource= ServiceManager.ResourceService;
 
         public DefaultMenuBar()
             : base()
