@@ -49,8 +49,7 @@ namespace Wit.Window.Controls
 
             userLabel.Text = unloginStr;
 
-		    // These subscriptions go to long-lived singletons and are never removed in Dispose, so
-		    // the singletons keep this panel alive.
+		    // These subscriptions go to long-lived singletons; Dispose removes them.
 		    WitSession.Instance.SessionLogined += new SessionLoginedHandle(OnSessionLogined);
 
 		    WitSession.Instance.SessionLogouted += new SessionLogoutedHandle(OnSessionLogouted);
@@ -100,6 +99,11 @@ namespace Wit.Window.Controls
                 {
                     components.Dispose();
                 }
+                WitSession.Instance.SessionLogined -= new SessionLoginedHandle(OnSessionLogined);
+                WitSession.Instance.SessionLogouted -= new SessionLogoutedHandle(OnSessionLogouted);
+                Desktop.Instance.AddModuleEvent -= new AddModuleHandle(OnAddModuleEvent);
+                Desktop.Instance.ActiveModuleEvent -= new ActiveModuleHandle(OnActiveModuleEvent);
+                Desktop.Instance.CloseModuleEvent -= new CloseModuleHandle(OnCloseModuleEvent);
             }
             base.Dispose( disposing );
         }
@@ -262,6 +266,7 @@ namespace Wit.Window.Controls
 			else
 				brush = new SolidBrush(Color.White);
 			e.Graphics.DrawString(viewCmb.Items[e.Index].ToString(),viewCmb.Font,brush,itemRect,contentFormat);
+			brush.Dispose();
 			e.DrawFocusRectangle();
 
 		}

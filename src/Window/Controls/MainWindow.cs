@@ -54,8 +54,8 @@ namespace Wit.Window.Controls
 			get { return outlookBar; }
 		}
 		/// <summary>
-		/// Child controls are disposed from last to first. Disposing a control takes it out of
-		/// Controls, so the loop ends when the collection is empty.
+		/// When disposing, child controls are disposed from last to first. Disposing a control takes
+		/// it out of Controls, so the loop ends when the collection is empty.
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
@@ -67,7 +67,7 @@ namespace Wit.Window.Controls
 				}
 			}
 
-			while(this.Controls.Count > 0)
+			while(disposing && this.Controls.Count > 0)
 			{
 				this.Controls[this.Controls.Count - 1].Dispose();
 			}

@@ -23,7 +23,7 @@ namespace Wit.Window.Controls
 
         private void OnMouseMove(object sender, MouseEventArgs args)
         {
-            if (args.X < this.Size.Width - 2 && args.Y < this.Size.Width - 2
+            if (args.X < this.Size.Width - 2 && args.Y < this.Size.Height - 2
                 && mouseEnter == false)
             {
                 this.BorderStyle = BorderStyle.FixedSingle;
