@@ -62,6 +62,9 @@ namespace Wit.Window.Controls
 		private void timer1_Tick(object sender, EventArgs e)
 		{
 			stateBarPanel2.Text = DateTime.Now.ToString("  H:mm:ss  ");
+			// Every tick clears the message, so any ShowMessage text lasts at most about one
+			// second.
+			stateBarPanel1.Text = "";
 		}
 
 		protected override void Dispose(bool disposing)
