@@ -31,7 +31,9 @@ namespace Wit.Tests
     public class ShowView : BaseView
     {
         public IComponent Shown;
+        public bool Refuse;
         public override void ShowComponent(IComponent component) { Shown = component; }
+        public override bool CloseView() { return !Refuse; }
     }
 
     public class DesktopTests : IDisposable
@@ -271,9 +273,17 @@ namespace Wit.Tests
             try
             {
                 IUser user = users.GetFormName("norole");
-                Raise(ModuleButton("Sample", typeof(OutlookBar_IconButton)), "OnDragDrop", new DragEventArgs(new DataObject(user), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+                DragEventArgs drop = new DragEventArgs(new DataObject(user), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move);
+                // 落在导航条本身上的拖放没有模块，不处理
+                Raise(desktop.MainWindow.OutlookBar, "OnDragDrop", drop);
+                Assert.Same(desktop.DefaultModule, desktop.ActiveModule);
+                Raise(ModuleButton("Sample", typeof(OutlookBar_IconButton)), "OnDragDrop", drop);
                 Assert.Same(sample, desktop.ActiveModule);
                 Assert.Same(user, view.Shown);
+                // 视图拒绝关闭时退出不成功
+                view.Refuse = true;
+                Assert.False(desktop.Exit());
+                view.Refuse = false;
                 desktop.CloseModule(sample);
             }
             finally
@@ -294,6 +304,17 @@ namespace Wit.Tests
             string shown = "MessageBoxForm:提示:" + props["SystemTitle"] + "版本 " + typeof(Desktop).Assembly.GetName().Version;
             Assert.Equal(new[] { shown }, Drive(about.PerformClick, Close));
             Assert.Equal(new[] { shown }, Drive(window.MainToolBar.Items[0].PerformClick, Close));
+            Assert.Equal(new[] { "文件(&F)", "帮助(&H)" }, new Window.Default.DefaultMenuBar().CreateMenu().Select(i => i.Text));
+
+            // 用户关闭主窗口只是隐藏，程序退出（Application.Exit）时不拦
+            using (MainWindow other = new MainWindow())
+            {
+                other.Show();
+                other.Close();
+                Assert.True(!other.Visible && !other.IsDisposed);
+                MethodInfo fire = typeof(Form).GetMethod("FireClosingEvents", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.False((bool)fire.Invoke(other, new object[] { CloseReason.ApplicationExitCall, false }));
+            }
         }
 
         [Fact]

@@ -67,6 +67,16 @@ namespace Wit.Window.Controls
 			stateBarPanel1.Text = "";
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				WitSession.Instance.SessionStateChanged -= new SessionStateChangedHandle(OnSessionStateChange);
+				timer1.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		/// <summary>
 		/// The indicator turns blue on any state change and is never reset here.
 		/// </summary>

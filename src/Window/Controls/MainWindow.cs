@@ -54,8 +54,8 @@ namespace Wit.Window.Controls
 			get { return outlookBar; }
 		}
 		/// <summary>
-		/// Child controls are disposed from last to first. Disposing a control takes it out of
-		/// Controls, so the loop ends when the collection is empty.
+		/// When disposing, child controls are disposed from last to first. Disposing a control takes
+		/// it out of Controls, so the loop ends when the collection is empty.
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
@@ -67,7 +67,7 @@ namespace Wit.Window.Controls
 				}
 			}
 
-			while(this.Controls.Count > 0)
+			while(disposing && this.Controls.Count > 0)
 			{
 				this.Controls[this.Controls.Count - 1].Dispose();
 			}
@@ -134,7 +134,7 @@ namespace Wit.Window.Controls
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "主窗口";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.MainWindow_Closing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainWindow_Closing);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -142,11 +142,13 @@ namespace Wit.Window.Controls
 		
 		#endregion
 		/// <summary>
-		/// Closing the window is cancelled, and the window is minimized and hidden instead. The
-		/// form stays alive.
+		/// A user's close is cancelled, and the window is minimized and hidden instead; the form
+		/// stays alive. Other reasons (application exit, shutdown) close it.
 		/// </summary>
-		private void MainWindow_Closing(object sender, CancelEventArgs e)
+		private void MainWindow_Closing(object sender, FormClosingEventArgs e)
 		{
+			if (e.CloseReason != CloseReason.UserClosing)
+				return;
 			WindowState = FormWindowState.Minimized;
 			this.Visible = false;
 			e.Cancel=true;
