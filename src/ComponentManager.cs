@@ -78,7 +78,7 @@ namespace Wit
                 m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new Type[] { 
 					typeof(IEnumerable<>).MakeGenericType(m.GetGenericArguments()[0]) })).MakeGenericMethod(typeof(T));
 
-            var createQueryMethod2 = typeof(ObjectContext).GetMethods()
+            var createQueryMethod = typeof(ObjectContext).GetMethods()
                 .Single(m => m.Name == "CreateQuery" && m.IsGenericMethodDefinition &&
                 m.IsStatic == false && m.GetGenericArguments().Length == 1 && m.GetParameters().Length == 2 &&
                 m.ReturnType == typeof(ObjectQuery<>).MakeGenericType(m.GetGenericArguments()[0]) &&
@@ -96,7 +96,7 @@ namespace Wit
             // throws when nothing matches.
             var firstQuery = Expression.Call(null, firstMethod, new Expression[] { 
                 Expression.Call(null, toListMethod, new Expression[] { 
-                        Expression.Call(pObjectContext, createQueryMethod2, 
+                        Expression.Call(pObjectContext, createQueryMethod, 
                             pName,Expression.NewArrayInit(typeof(ObjectParameter), new Expression[]{})
                         )
                     }),
@@ -152,8 +152,8 @@ namespace Wit
                 System.Reflection.PropertyInfo[] properties = typeof(T).GetProperties();
                 foreach (System.Reflection.PropertyInfo field in properties)
                 {
-                    object[] accessors = field.GetCustomAttributes(false);
-                    foreach (Attribute curr in accessors)
+                    object[] attributes = field.GetCustomAttributes(false);
+                    foreach (Attribute curr in attributes)
                     {
                         System.Data.Objects.DataClasses.EdmScalarPropertyAttribute property = curr as System.Data.Objects.DataClasses.EdmScalarPropertyAttribute;
                         if (property != null && property.EntityKeyProperty)
@@ -261,10 +261,10 @@ namespace Wit
         {
             // A key must exist before attaching, or Attach cannot find the entity.
             SetEntityKey(component);
-            ObjectStateEntry was = null;
+            ObjectStateEntry entry = null;
             // Detached objects have their tracker cleared and are attached first, since
             // DeleteObject needs a tracked entity.
-            if (!DataContext.ObjectStateManager.TryGetObjectStateEntry(component, out was))
+            if (!DataContext.ObjectStateManager.TryGetObjectStateEntry(component, out entry))
             {
                 (component as IEntityWithChangeTracker).SetChangeTracker(null);
                 DataContext.Attach(component as IEntityWithKey);
@@ -326,15 +326,15 @@ namespace Wit
         /// <param name="component"></param>
         protected void SetEntityKey(T component)
         {
-            IEntityWithKey entityKey = component as IEntityWithKey;
-            if (entityKey != null)
+            IEntityWithKey entityWithKey = component as IEntityWithKey;
+            if (entityWithKey != null)
             {
-                if (entityKey.EntityKey == null)
+                if (entityWithKey.EntityKey == null)
                 {
                     string entityName = CurrentEntityName.TrimStart('[').TrimEnd(']');
                     // Assumes the key property is named "ID".
                     EntityKey key = new EntityKey(entityName, "ID", component.ID);
-                    entityKey.EntityKey = key;
+                    entityWithKey.EntityKey = key;
                 }
             }
         }
@@ -441,10 +441,10 @@ namespace Wit
 
         public virtual IEnumerable<I> Get(int page, int count)
         {
-            IList<I> sampleList = new List<I>();
-            foreach (T sample in base.Get(page, count))
-                sampleList.Add(sample as I);
-            return sampleList;
+            IList<I> componentList = new List<I>();
+            foreach (T component in base.Get(page, count))
+                componentList.Add(component as I);
+            return componentList;
         }
 
         /// <summary>
@@ -475,10 +475,10 @@ namespace Wit
                 throw new Exception("转化数据为空");
             }
             SetEntityKey(ent as T);
-            ObjectStateEntry was = null;
+            ObjectStateEntry entry = null;
             // Same attach sequence as Remove, so the entity is tracked before every property is
             // marked modified.
-            if (!DataContext.ObjectStateManager.TryGetObjectStateEntry(ent, out was))
+            if (!DataContext.ObjectStateManager.TryGetObjectStateEntry(ent, out entry))
             {
                 (ent as IEntityWithChangeTracker).SetChangeTracker(null);
                 DataContext.Attach(ent as IEntityWithKey);
