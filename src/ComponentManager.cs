@@ -196,8 +196,7 @@ namespace Wit
             else
             {
                 // Fallback loads the whole table into memory before filtering.
-                var result = this.TableQuery.ToList().Where(t => t.ID == componentID).FirstOrDefault<T>();
-                return result;
+                return this.TableQuery.ToList().Where(t => t.ID == componentID).FirstOrDefault<T>();
             }
 
         }
