@@ -82,7 +82,7 @@ namespace Wit.Services
                 imagelist.Images.Add(GetImage(image));
                 imageOrders.Add(image, imagelist.Images.Count - 1);
             }
-            return (int)imageOrders[image];
+            return imageOrders[image];
         }
         /// <summary>
         /// 取得某个组件对应的图标
@@ -99,7 +99,7 @@ namespace Wit.Services
         {
             if (!componentImages.ContainsKey(component))
                 componentImages.Add(component, ServiceManager.ComponentService.GetImage(component).ToLower());
-            return ImagesPath + (string)componentImages[component];
+            return ImagesPath + componentImages[component];
         }
         public Image GetComponentImage(string component)
         {
@@ -114,21 +114,21 @@ namespace Wit.Services
                     name = cs.GetImage(component).ToLower();
                     componentImages.Add(component, name);
                 }
-                name = (string)componentImages[component];
+                name = componentImages[component];
                 if (!imageOrders.ContainsKey(name))
                 {
                     imagelist.Images.Add(GetImage(name));
                     imageOrders.Add(name, imagelist.Images.Count - 1);
                 }
-                return imagelist.Images[(int)imageOrders[name]];
+                return imagelist.Images[imageOrders[name]];
             }
         }
         public int GetComponentImageIndex(IComponent component)
         {
             string name = ShellHelper.GetComponentType(component);
             GetComponentImage(name);
-            string fimagename = (string)componentImages[name];
-            return (int)imageOrders[fimagename];
+            string fimagename = componentImages[name];
+            return imageOrders[fimagename];
         }
         public string GetString(string name)
         {
