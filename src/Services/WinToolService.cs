@@ -35,8 +35,8 @@ namespace Wit.Services
         /// </summary>
         public  System.Windows.Forms.ToolStripItem[] GetMainMenuItems( string menuID, string moduleID) {
             // Throws if no definition file was ever loaded or the root lacks a MainMenus element.
-            XElement node1 = xmlDocument.Root.Element("MainMenus");
-            foreach (XElement node in node1.Elements())
+            XElement mainMenus = xmlDocument.Root.Element("MainMenus");
+            foreach (XElement node in mainMenus.Elements())
             {
                 // Ids match case-insensitively; the first match wins and an element without an Id
                 // attribute throws.
@@ -67,8 +67,8 @@ namespace Wit.Services
         public System.Windows.Forms.ToolStripItem[] GetContextMenuItem(string menuID, string moduleID)
         {
             // Same lookup as the main menus but under ContextMenus.
-            XElement node1 = xmlDocument.Root.Element("ContextMenus");
-            foreach (XElement node in node1.Elements())
+            XElement contextMenus = xmlDocument.Root.Element("ContextMenus");
+            foreach (XElement node in contextMenus.Elements())
             {
                 if (node.Attribute("Id").Value.ToLower().Equals(menuID.ToLower()))
                 {
@@ -147,8 +147,8 @@ namespace Wit.Services
         /// 返回系统内置的工具按钮
         /// </summary>
         public  System.Windows.Forms.ToolStripItem[] GetToolBarButton( string toolbarID,string moduleID)  {
-            XElement node1 = xmlDocument.Root.Element("ToolBars");
-            foreach (XElement node in node1.Elements())
+            XElement toolBars = xmlDocument.Root.Element("ToolBars");
+            foreach (XElement node in toolBars.Elements())
             {
                 // Same case-insensitive Id match as the menus, returning null when nothing
                 // matches.
@@ -175,13 +175,13 @@ namespace Wit.Services
         }
         private System.Windows.Forms.ToolStripItem CreateToolBarItem(XElement node, string moduleID)
         {
-            System.Windows.Forms.ToolStripItem Items = null;
+            System.Windows.Forms.ToolStripItem Item = null;
             string buttonName = node.Attribute("Name").Value;
             // Separators are made the same way as menu separators; toolbar buttons take no
             // shortcut or tooltip and are not nested.
             if (buttonName == "-" || buttonName == "")
             {
-                 Items = BaseToolBarButton.SeparatorBarButton;
+                 Item = BaseToolBarButton.SeparatorBarButton;
             }
             else
             {          
@@ -194,15 +194,15 @@ namespace Wit.Services
                 string classFullName = node.Attribute("Class").Value;
                 // The button keeps the raw "@" name while the permission check below uses the "&"
                 // form.
-                Items = new BaseToolBarButton(buttonName, img, assembly,classFullName);
+                Item = new BaseToolBarButton(buttonName, img, assembly,classFullName);
                 if (moduleID.ToLower() != "default") {
                     string groupID = WitSession.Instance.CurrentGroup.ID;
                     string roleID = WitSession.Instance.CurrentRole.ID;
                     string userID = WitSession.Instance.CurrentUser.ID;
-                    Items.Enabled = ServiceManager.PurviewManager.HavePriview(groupID, roleID, userID, moduleID,buttonName.Replace('@','&'));
+                    Item.Enabled = ServiceManager.PurviewManager.HavePriview(groupID, roleID, userID, moduleID,buttonName.Replace('@','&'));
                 }
             }
-            return Items;
+            return Item;
         }
         
     }
