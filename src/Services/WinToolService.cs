@@ -166,10 +166,8 @@ namespace Wit.Services
         {
             
             List<System.Windows.Forms.ToolStripItem> items = new List<System.Windows.Forms.ToolStripItem>();
-            System.Windows.Forms.ToolStripItem tsi = null;
             foreach (XElement xelement in node.Elements()) {
-                tsi = CreateToolBarItem(xelement, moduleID);
-                items.Add(tsi);
+                items.Add(CreateToolBarItem(xelement, moduleID));
             }
             return items.ToArray();
         }
