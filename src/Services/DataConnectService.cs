@@ -110,13 +110,13 @@ namespace Wit.Services
             ADOConnectString = connPswd["All"];
 
             //初始化数据库类型
-            XElement db2 = xmlDoc.Root.Element("DataModles");
+            XElement models = xmlDoc.Root.Element("DataModles");
             XElement provider = xmlDoc.Root.Element("DataProvider");
-            XElement providerno = xmlDoc.Root.Element("ProviderName");
-            XElement dbname = xmlDoc.Root.Element("DataBaseType");
+            XElement providerNameNode = xmlDoc.Root.Element("ProviderName");
+            XElement dbTypeNode = xmlDoc.Root.Element("DataBaseType");
             DataProvider = provider.Value;
-            ProviderName = providerno.Value;
-            DataBaseType = dbname.Value;
+            ProviderName = providerNameNode.Value;
+            DataBaseType = dbTypeNode.Value;
             string OldResult = METADATA;
             if (DataProvider != "")
             {
@@ -124,7 +124,7 @@ namespace Wit.Services
                 OldResult = METADATA.Replace("ProviderName", DataProvider);
             }
             string NewResult;
-            foreach (XElement e in db2.Elements())
+            foreach (XElement e in models.Elements())
             {
                 if (!connstrings.Keys.Contains(e.Name.LocalName))
                 {
