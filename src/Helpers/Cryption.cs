@@ -64,7 +64,6 @@ namespace Wit.Helpers
             {
                 ret.AppendFormat("{0:X2}", b);
             }
-            ret.ToString();
             return ret.ToString();
         }
 
@@ -89,7 +88,6 @@ namespace Wit.Helpers
             CryptoStream cs = new CryptoStream(ms, aes.CreateDecryptor(), CryptoStreamMode.Write);
             cs.Write(inputByteArray, 0, inputByteArray.Length);
             cs.FlushFinalBlock();
-            StringBuilder ret = new StringBuilder();
             return Encoding.Default.GetString(ms.ToArray());
         }
 
