@@ -106,9 +106,7 @@ namespace Wit.Web
 
         protected virtual bool IsGrant(OperationType operationType)
         {
-            WitSession ws = WitSession.Instance;
-
-            return ws.HasOperationGrant(Component, operationType);
+            return WitSession.Instance.HasOperationGrant(Component, operationType);
         }
 
         protected virtual void ShowAddView()
