@@ -110,20 +110,20 @@ namespace Wit.Window.Controls
 
         private void propertyButton_Click(object sender, EventArgs e)
         {
-            T PropertyBaseSerializer = default(T);
+            T component = default(T);
             // A missing selected node or a failed cast is swallowed and leaves the default value.
             try
             {
-                PropertyBaseSerializer = (T)treeView.SelectedNode.Component;
+                component = (T)treeView.SelectedNode.Component;
             }
             catch
             {
             }
-            if (PropertyBaseSerializer != null)
+            if (component != null)
             {
-                ComponentForm form = ServiceManager.ComponentService.GetPropertyForm(PropertyBaseSerializer);
+                ComponentForm form = ServiceManager.ComponentService.GetPropertyForm(component);
                 if (form == null) return;
-                form.SetComponent(PropertyBaseSerializer);
+                form.SetComponent(component);
                 form.ShowDialog(this);
             }
         }
