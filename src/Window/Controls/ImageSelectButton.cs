@@ -32,7 +32,7 @@ namespace Wit.Window.Controls
                 if (value != null)
                 {
 
-                    imageName = value as string;
+                    imageName = value;
 
                     // A null value is ignored and keeps the previous name. Otherwise the file
                     // ImagePath + "\" + value is loaded as the button image, so it must exist
@@ -179,21 +179,21 @@ namespace Wit.Window.Controls
                 // Extension from the last dot, e.g. "C:\img\a.jpg" gives "*.jpg", and a name
                 // without one gives "*". The comparison is case-sensitive, so "A.JPG" does not
                 // match "*.jpg".
-                string tt = "*" + Path.GetExtension(FileCollection[i]);
+                string pattern = "*" + Path.GetExtension(FileCollection[i]);
                 // A null or empty filter lists every file in the directory that opens as a Bitmap.
                 if (ImageFilter == null || ImageFilter == "")
                 {
                     FileInfo fi = new FileInfo(FileCollection[i]);
                     string name = fi.Name;
                     Item p = new Item();
-                    Bitmap PCB;
-                    try { PCB = new Bitmap(FileCollection[i]); }
+                    Bitmap bitmap;
+                    try { bitmap = new Bitmap(FileCollection[i]); }
                     catch (ArgumentException) { continue; }
                     // An ImageSize of 0x0 means any size. Otherwise only images of exactly that
                     // pixel size are listed, e.g. only 32x32.
                     if (ImageSize == new Size(0, 0))
                     {
-                        p.Pic = PCB;
+                        p.Pic = bitmap;
                         p.Text = name;
                         p.Path = FileCollection[i];
                         p.strMsg1 = name;
@@ -202,31 +202,31 @@ namespace Wit.Window.Controls
                     }
                     else
                     {
-                        if (PCB.Size == ImageSize)
+                        if (bitmap.Size == ImageSize)
                         {
-                            p.Pic = PCB;
+                            p.Pic = bitmap;
                             p.Text = name;
                             p.Path = FileCollection[i];
                             p.strMsg1 = name;
                             p.strMsg2 = "NONE";
                             imagePanel.AddItem(p);
                         }
-                        else PCB.Dispose();
+                        else bitmap.Dispose();
                     }
                 }
                 else
                 {
                     string[] ImageTypes = ImageFilter.Split(',');
-                    int k = ImageTypes.Where(s => s == tt).Count();
+                    int k = ImageTypes.Where(s => s == pattern).Count();
                     if (k != 0)//如果匹配
                     {
                         FileInfo fi = new FileInfo(FileCollection[i]);
                         string name = fi.Name;
                         Item p = new Item();
-                        Bitmap PCB = new Bitmap(FileCollection[i]);
+                        Bitmap bitmap = new Bitmap(FileCollection[i]);
                         if (ImageSize == new Size(0, 0))
                         {
-                            p.Pic = PCB;
+                            p.Pic = bitmap;
                             p.Text = name;
                             p.Path = FileCollection[i];
                             p.strMsg1 = name;
@@ -235,16 +235,16 @@ namespace Wit.Window.Controls
                         }
                         else
                         {
-                            if (PCB.Size == ImageSize)
+                            if (bitmap.Size == ImageSize)
                             {
-                                p.Pic = PCB;
+                                p.Pic = bitmap;
                                 p.Text = name;
                                 p.Path = FileCollection[i];
                                 p.strMsg1 = name;
                                 p.strMsg2 = "NONE";
                                 imagePanel.AddItem(p);
                             }
-                            else PCB.Dispose();
+                            else bitmap.Dispose();
                         }
                     }
                 }
@@ -267,7 +267,7 @@ namespace Wit.Window.Controls
         public int Count = 0;
         public int ImgWidth = 20;
         public int ImgHeight = 20;
-        private ToolTip tp = new ToolTip();
+        private ToolTip toolTip = new ToolTip();
         public ImageLayOutPanel(ImageSelectButton btn)
         {
             this.btn = btn;
@@ -335,7 +335,7 @@ namespace Wit.Window.Controls
                 p.Name = i.ToString();
                 p.BorderStyle = BorderStyle.FixedSingle;
                 p.SizeMode = PictureBoxSizeMode.StretchImage;
-                tp.SetToolTip(p, data[i].Text);
+                toolTip.SetToolTip(p, data[i].Text);
                 Controls.Add(p);
                 p.Click += new EventHandler(p_Click);
             }
