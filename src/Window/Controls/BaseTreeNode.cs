@@ -126,30 +126,30 @@ namespace Wit.Window.Controls
                             IComponent child = args.Args as IComponent;
                             if (child != null)
                             {
-                                BaseTreeNode nrew = new BaseTreeNode(child);
-                                Nodes.Add(nrew);
-                                treeView.SelectedNode = nrew;
+                                BaseTreeNode newNode = new BaseTreeNode(child);
+                                Nodes.Add(newNode);
+                                treeView.SelectedNode = newNode;
                             }
                             break;
                         case ComponentOperation.RemovedChild:
                             {
-                                BaseTreeNode second = null;
+                                BaseTreeNode removedNode = null;
                                 foreach (BaseTreeNode node1 in Nodes)
                                 {
                                     if (node1.Component != null && node1.Component.Equals(args.Args))
                                     {
-                                        second = node1;
+                                        removedNode = node1;
                                         break;
                                     }
                                 }
-                                if (second != null)
+                                if (removedNode != null)
                                 {
-                                    if (second.PrevNode != null)
-                                        treeView.SelectedNode = second.PrevNode as BaseTreeNode;
+                                    if (removedNode.PrevNode != null)
+                                        treeView.SelectedNode = removedNode.PrevNode as BaseTreeNode;
                                     else
                                         treeView.SelectedNode = this;
-                                    second.component.Operation -= new ComponentOperationHandle(second.OnComponentOperation);
-                                    Nodes.Remove(second);
+                                    removedNode.component.Operation -= new ComponentOperationHandle(removedNode.OnComponentOperation);
+                                    Nodes.Remove(removedNode);
                                 }
                             }
                             break;
