@@ -91,8 +91,7 @@ namespace Wit.Window.Controls
             else
             {
                 treeView.FireTreeNodeOperated(this, args);
-                ComponentOperation comOp = args.ComponentOperation;
-                switch (comOp)
+                switch (args.ComponentOperation)
                 {
                     
                     case ComponentOperation.PropertyChanged:

@@ -86,9 +86,7 @@ namespace Wit.Window.Controls
         /// <param name="args"></param>
         protected void OnComponentOperation(object sender, ComponentOperationArgs args)
         {
-            ComponentOperation comOp = args.ComponentOperation;
-
-            switch (comOp)
+            switch (args.ComponentOperation)
             {
                 case ComponentOperation.PropertyChanged:
                     SetName();
