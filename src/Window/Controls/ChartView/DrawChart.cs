@@ -29,7 +29,7 @@ namespace Wit.Window.Controls.ChartView{
 		private String xname;
 		private String yname;
 		private int[] data;
-		private System.Drawing.Graphics gt;
+		private System.Drawing.Graphics graphics;
 
 		public int[] Data{
 			get{
@@ -41,10 +41,10 @@ namespace Wit.Window.Controls.ChartView{
 		}
 		public System.Drawing.Graphics g{
 			get{
-				return gt;
+				return graphics;
 			}
 			set{
-				gt=value;
+				graphics=value;
 			}
 		}
 		public int YPercent{
@@ -213,7 +213,7 @@ namespace Wit.Window.Controls.ChartView{
 		/// </summary>
 		public void DrawCross(System.Drawing.Brush brush,int linewidth,bool center)
 		{
-			System.Drawing.Pen pen=new System.Drawing.Pen(brush,(float)linewidth);
+			System.Drawing.Pen pen=new System.Drawing.Pen(brush,linewidth);
 			System.Drawing.Font font=new System.Drawing.Font("宋体",10);
 			this.xcenter=center;
 			// Axes meet at (80, Height-80); with Height 500 the origin is at y = 420.
@@ -236,13 +236,13 @@ namespace Wit.Window.Controls.ChartView{
 					this.g.DrawLine(pen,80+this.XLineLength/this.XPercent/2+n*this.XLineLength/this.XPercent,this.Height-80,80+this.XLineLength/this.XPercent/2+n*this.XLineLength/this.XPercent,this.Height-76);
 					// The label is shifted left by the digit count of XStartValue times half the
 					// font size: "1990" gives 4*10/2 = 20 pixels.
-					this.g.DrawString(Convert.ToString(this.XStartValue+n*this.XPercentValue),font,System.Drawing.Brushes.Black,80+this.XLineLength/this.XPercent/2+n*this.XLineLength/this.XPercent-(float)XStartValue.ToString().Length*(float)font.Size/2,this.Height-75);
+					this.g.DrawString(Convert.ToString(this.XStartValue+n*this.XPercentValue),font,System.Drawing.Brushes.Black,80+this.XLineLength/this.XPercent/2+n*this.XLineLength/this.XPercent-XStartValue.ToString().Length*font.Size/2,this.Height-75);
 				}
 			}
 			else{
 				for(n=0;n<xpercent;n++){					
 					this.g.DrawLine(pen,80+n*this.XLineLength/this.XPercent,this.height-80,80+n*this.XLineLength/this.XPercent,this.Height-76);
-					this.g.DrawString(Convert.ToString(this.XStartValue+n*this.XPercentValue),font,System.Drawing.Brushes.Black,80+n*this.XLineLength/this.XPercent-(float)XStartValue.ToString().Length*(float)font.Size/2,this.Height-75);
+					this.g.DrawString(Convert.ToString(this.XStartValue+n*this.XPercentValue),font,System.Drawing.Brushes.Black,80+n*this.XLineLength/this.XPercent-XStartValue.ToString().Length*font.Size/2,this.Height-75);
 				}
 			}
 			g.DrawLine(pen,80,this.Height-80,80,this.Height-80-this.YLineLength);
@@ -347,7 +347,7 @@ namespace Wit.Window.Controls.ChartView{
 		/// 画出折线图表。
 		/// </summary>
 		public void DrawLineData(System.Drawing.Color color,int linewidth){
-			System.Drawing.Pen	pen=new System.Drawing.Pen(new System.Drawing.SolidBrush(color),(float)linewidth);
+			System.Drawing.Pen	pen=new System.Drawing.Pen(new System.Drawing.SolidBrush(color),linewidth);
 			// One point per X tick, so Data needs at least XPercent entries.
 			System.Drawing.Point[] points=new System.Drawing.Point[this.XPercent];
 			for(int i=0;i<this.XPercent;i++){
