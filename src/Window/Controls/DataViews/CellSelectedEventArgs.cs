@@ -7,26 +7,26 @@ namespace Wit.Window.Controls.DataViews
 		/// <summary>
 		/// Column and row are stored as given, with no range check.
 		/// </summary>
-		internal int cp ;
-		internal int rp ;
+		internal int column ;
+		internal int row ;
 		/// <summary>
 		/// 以选定的行和列初始化事件参数。
 		/// </summary>
-		public CellSelectedEventArgs(int r , int c) {
-			this.rp = r ;
-			this.cp = c ;
+		public CellSelectedEventArgs(int row , int column) {
+			this.row = row ;
+			this.column = column ;
 		}
 		/// <summary>
 		/// 获取当前选定的列。
 		/// </summary>
 		public int Column {
-			get{ return cp ;}
+			get{ return column ;}
 		}
 		/// <summary>
 		/// 获取当前选定的行。
 		/// </summary>
 		public int Row {
-			get{ return rp ;}
+			get{ return row ;}
 		}		
 	}
 }
