@@ -17,10 +17,10 @@ namespace Wit.Window.Controls.DataViews
         public event ChangeCellEventHandler ChangeCellEvent;
         public event ActivityCellEventHandler ActivityCellEvent;
         internal bool inEdit = false;
-        private StringFormat contentFormat;
+        private StringFormat contentAlignment;
         internal double initWidth = 0d;
         internal int columnIndex;
-        private string contentformat;
+        private string contentFormat;
         private Control control;
                 
 
@@ -31,7 +31,7 @@ namespace Wit.Window.Controls.DataViews
             : base()
         {
             this.columnIndex = columnIndex;
-            contentformat = "{0}";
+            contentFormat = "{0}";
             NullText = "";
         }
 
@@ -44,13 +44,13 @@ namespace Wit.Window.Controls.DataViews
         {
             get
             {
-                if (contentFormat == null)
+                if (contentAlignment == null)
                 {
-                    contentFormat = new StringFormat();
-                    contentFormat.FormatFlags |= StringFormatFlags.LineLimit;
-                    contentFormat.LineAlignment = StringAlignment.Center;
+                    contentAlignment = new StringFormat();
+                    contentAlignment.FormatFlags |= StringFormatFlags.LineLimit;
+                    contentAlignment.LineAlignment = StringAlignment.Center;
                 }
-                return contentFormat;
+                return contentAlignment;
             }
         }
 
@@ -61,8 +61,8 @@ namespace Wit.Window.Controls.DataViews
 
         public virtual string ContentFormat
         {
-            get { return this.contentformat; }
-            set { this.contentformat = value; }
+            get { return this.contentFormat; }
+            set { this.contentFormat = value; }
         }
 
         public virtual Control Control
@@ -111,7 +111,7 @@ namespace Wit.Window.Controls.DataViews
             {
                 object contentValue = GetColumnValueAtRow(source, rowNum);
                 if (contentValue != DBNull.Value)
-                    contentText = string.Format(contentformat, contentValue);
+                    contentText = string.Format(contentFormat, contentValue);
             }
             catch { }
             return contentText;
