@@ -108,7 +108,7 @@ namespace Wit.Window.Controls.DataViews
             TextBox.Text = GetContentText( Source, Rownum );
             TextBox.RightToLeft = DataGridTableStyle.DataGrid.RightToLeft;
             TextBox.Focus();
-            TextBox.Select( 0, TextBox.Text.Length ); ;
+            TextBox.Select( 0, TextBox.Text.Length );
 			
             // If this cell is visible, invalidate
             // the grid. This prevents ex-editing controls
@@ -133,7 +133,7 @@ namespace Wit.Window.Controls.DataViews
         {
             // This extra adjustment is needed to make the column
             // look better when displayed in the grid.
-            return TextBox.PreferredHeight + -1; 
+            return TextBox.PreferredHeight - 1; 
         }
         /// <summary>
         /// 重置控件值
