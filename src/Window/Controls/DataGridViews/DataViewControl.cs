@@ -605,13 +605,12 @@ namespace Wit.Window.Controls.DataGridViews
 				int x = DataGrid.GetCellDisplayRectangle(ocol, -1, false).Right;
 				int j = 0;
 
-				int coll = 0;
+				int width = 0;
 				j = col;
-				for (; j <= ocol; j++) if (DataGrid.Columns[j].Visible) coll += DataGrid.Columns[j].Width;
+				for (; j <= ocol; j++) if (DataGrid.Columns[j].Visible) width += DataGrid.Columns[j].Width;
 
 				int rowHeight = DataGrid.ColumnHeadersHeight / this.headCount;
-				Rectangle re = new Rectangle(x - coll, rowHeight * row, coll, rowHeight * (orow - row + 1));
-				return re;
+				return new Rectangle(x - width, rowHeight * row, width, rowHeight * (orow - row + 1));
 			}
 		}
 		#endregion

@@ -403,8 +403,7 @@ namespace Wit.Window.Controls.DataViews
 			get {
 				if(this.CurrentRowIndex == -1) return null;
 				CurrencyManager cm = (CurrencyManager)this.BindingContext[this.DataSource, this.DataMember];
-				DataRow row = ((DataRowView)cm.Current).Row;
-				return row;
+				return ((DataRowView)cm.Current).Row;
 			}
 		}
 
