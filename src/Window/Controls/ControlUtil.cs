@@ -35,16 +35,14 @@ namespace Wit.Window.Controls {
                 control.Enabled = false;
                 control.BackColor = Color.White;
             } else if (control is Form || control is Panel || control is UserControl || control is System.Windows.Forms.GroupBox) {
-                foreach (object subControl in control.Controls) {
-                    Control con = (Control)subControl;
-                    SetControlReadOnly(con);
+                foreach (Control subControl in control.Controls) {
+                    SetControlReadOnly(subControl);
                 }
             } else {
                 // Any other control is disabled and its children are processed as well.
                 control.Enabled = false;
-                foreach (object subControl in control.Controls) {
-                    Control con = (Control)subControl;
-                    SetControlReadOnly(con);
+                foreach (Control subControl in control.Controls) {
+                    SetControlReadOnly(subControl);
                 }
             }
         }
