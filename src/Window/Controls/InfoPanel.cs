@@ -251,7 +251,7 @@ namespace Wit.Window.Controls
 			if (image != null)
 			{
 				//Graphics.DrawImage 的宽高是一个缩放的概念
-				e.Graphics.DrawImage(image,itemRect.X+2,itemRect.Y+ (int)((itemRect.Height-(image.Height))/2),image.Width,image.Height);
+				e.Graphics.DrawImage(image,itemRect.X+2,itemRect.Y+ (itemRect.Height-(image.Height))/2,image.Width,image.Height);
 
 				// Shifts the text rectangle right by the icon width plus a 2px gap, so a 16px icon
 				// puts the text 18px in.
