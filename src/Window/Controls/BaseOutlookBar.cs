@@ -28,35 +28,35 @@ namespace Wit.Window.Controls {
             IEnumerable<ModuleGroup> groups = moduleService.ModuleGroups;
 
             EventHandler btnClick = new EventHandler(OnClickedButton);
-            DragEventHandler ddHander = new DragEventHandler(OnDragDrop);
-            DragEventHandler deHander = new DragEventHandler(OnDragEnter);
-            DragEventHandler doHander = new DragEventHandler(OnDragOver);
+            DragEventHandler dragDropHandler = new DragEventHandler(OnDragDrop);
+            DragEventHandler dragEnterHandler = new DragEventHandler(OnDragEnter);
+            DragEventHandler dragOverHandler = new DragEventHandler(OnDragOver);
 
-            IconPanel iconPanl;
+            IconPanel iconPanel;
             foreach (ModuleGroup group in groups) {
-                iconPanl = new IconPanel();
-                base.AddBand(group.Name, iconPanl);
+                iconPanel = new IconPanel();
+                base.AddBand(group.Name, iconPanel);
                 foreach (Module module in group.Modules) {
                     // OnClickedButton and OnDragDrop cast the sender's Tag to Module, so the
                     // button must carry this module as its Tag.
-                    iconPanl.AddButton(module.Name, resourceService.GetImage(module.Image), module, btnClick);
+                    iconPanel.AddButton(module.Name, resourceService.GetImage(module.Image), module, btnClick);
                     // 每个模块按钮都接受拖放
-                    iconPanl.IconButton.AllowDrop = true;
-                    iconPanl.LabelButton.AllowDrop = true;
-                    iconPanl.IconButton.DragDrop += ddHander;
-                    iconPanl.LabelButton.DragDrop += ddHander;
-                    iconPanl.IconButton.DragEnter += deHander;
-                    iconPanl.LabelButton.DragEnter += deHander;
-                    iconPanl.IconButton.DragOver += doHander;
-                    iconPanl.LabelButton.DragOver += doHander;
+                    iconPanel.IconButton.AllowDrop = true;
+                    iconPanel.LabelButton.AllowDrop = true;
+                    iconPanel.IconButton.DragDrop += dragDropHandler;
+                    iconPanel.LabelButton.DragDrop += dragDropHandler;
+                    iconPanel.IconButton.DragEnter += dragEnterHandler;
+                    iconPanel.LabelButton.DragEnter += dragEnterHandler;
+                    iconPanel.IconButton.DragOver += dragOverHandler;
+                    iconPanel.LabelButton.DragOver += dragOverHandler;
                 }
-                iconPanl.DragDrop += ddHander;
-                iconPanl.DragEnter += deHander;
-                iconPanl.DragOver += doHander;
+                iconPanel.DragDrop += dragDropHandler;
+                iconPanel.DragEnter += dragEnterHandler;
+                iconPanel.DragOver += dragOverHandler;
             }
-            this.DragDrop += ddHander;
-            this.DragEnter += deHander;
-            this.DragOver += doHander;
+            this.DragDrop += dragDropHandler;
+            this.DragEnter += dragEnterHandler;
+            this.DragOver += dragOverHandler;
             // Shows the first group's band.
             SelectBand(0);
         }
