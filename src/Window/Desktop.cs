@@ -225,7 +225,7 @@ namespace Wit.Window
                         MsgBox.ShowInfoDialog("您没有使用该模块的权限，请联系系统管理员！");
                         return;
                     }
-                    module = GetModuleFromService(module);
+                    module = AddModule(module);
                 }
                 // 激活该组件
                 ActivityModule(module);
@@ -251,7 +251,7 @@ namespace Wit.Window
             FireModuleChanged();
         }
 
-        private Modules.Module GetModuleFromService(Modules.Module module)
+        private Modules.Module AddModule(Modules.Module module)
         {
             //打开模块，并增加到列表中
             if (AddModuleEvent != null)
